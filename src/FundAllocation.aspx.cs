@@ -10,18 +10,14 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
 
-using FT.WebControl.FTWebGrid;
 
 using FT.TradingBL;
 using FT.GenericBL;
 using System.Xml.XPath;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using FT.PGBL;
-using FT.eBuzzBL;
 using Newtonsoft.Json;
-using FT.PaymentGateway.controlpanel;
 using System.Text;
-using FTAppSettings = FT.GenericBL.FTAppSettings;
 
 public partial class PaymentGateway_FundAllocation : FT.PaymentGateway.BasePage
 {

@@ -5,7 +5,7 @@ namespace ASP
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private global::System.Web.UI.WebControls.TextBox __BuildControltxtWDAmount() {
             global::System.Web.UI.WebControls.TextBox @__ctrl;
-            System.IServiceProvider @__serviceProvider = System.Web.HttpRuntime.WebObjectActivator;
+            System.IServiceProvider @__serviceProvider = null;
             if ((@__serviceProvider != null)) {
                 @__ctrl = ((global::System.Web.UI.WebControls.TextBox)(@__serviceProvider.GetService(typeof(global::System.Web.UI.WebControls.TextBox))));
             }
@@ -69,7 +69,7 @@ namespace ASP
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private global::System.Web.UI.WebControls.DropDownList __BuildControlcmbBankSelection() {
             global::System.Web.UI.WebControls.DropDownList @__ctrl;
-            System.IServiceProvider @__serviceProvider = System.Web.HttpRuntime.WebObjectActivator;
+            System.IServiceProvider @__serviceProvider = null;
             if ((@__serviceProvider != null)) {
                 @__ctrl = ((global::System.Web.UI.WebControls.DropDownList)(@__serviceProvider.GetService(typeof(global::System.Web.UI.WebControls.DropDownList))));
             }
@@ -169,7 +169,7 @@ namespace ASP
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private global::System.Web.UI.WebControls.DropDownList __BuildControlddlBankacct() {
             global::System.Web.UI.WebControls.DropDownList @__ctrl;
-            System.IServiceProvider @__serviceProvider = System.Web.HttpRuntime.WebObjectActivator;
+            System.IServiceProvider @__serviceProvider = null;
             if ((@__serviceProvider != null)) {
                 @__ctrl = ((global::System.Web.UI.WebControls.DropDownList)(@__serviceProvider.GetService(typeof(global::System.Web.UI.WebControls.DropDownList))));
             }
@@ -230,7 +230,7 @@ namespace ASP
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private global::System.Web.UI.HtmlControls.HtmlInputButton __BuildControlbtnWDSubmit() {
             global::System.Web.UI.HtmlControls.HtmlInputButton @__ctrl;
-            System.IServiceProvider @__serviceProvider = System.Web.HttpRuntime.WebObjectActivator;
+            System.IServiceProvider @__serviceProvider = null;
             if ((@__serviceProvider != null)) {
                 @__ctrl = ((global::System.Web.UI.HtmlControls.HtmlInputButton)(@__serviceProvider.GetService(typeof(global::System.Web.UI.HtmlControls.HtmlInputButton))));
             }
@@ -258,7 +258,7 @@ namespace ASP
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private FTWebControl.FTWebButton __BuildControlbtnWDSubmitTemp() {
             FTWebControl.FTWebButton @__ctrl;
-            System.IServiceProvider @__serviceProvider = System.Web.HttpRuntime.WebObjectActivator;
+            System.IServiceProvider @__serviceProvider = null;
             if ((@__serviceProvider != null)) {
                 @__ctrl = ((FTWebControl.FTWebButton)(@__serviceProvider.GetService(typeof(FTWebControl.FTWebButton))));
             }
@@ -287,7 +287,7 @@ namespace ASP
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private FTWebControl.FTWebButton __BuildControlbtnWDClear() {
             FTWebControl.FTWebButton @__ctrl;
-            System.IServiceProvider @__serviceProvider = System.Web.HttpRuntime.WebObjectActivator;
+            System.IServiceProvider @__serviceProvider = null;
             if ((@__serviceProvider != null)) {
                 @__ctrl = ((FTWebControl.FTWebButton)(@__serviceProvider.GetService(typeof(FTWebControl.FTWebButton))));
             }
@@ -315,7 +315,7 @@ namespace ASP
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private FTWebControl.FTWebButton __BuildControlbtnWDRefresh() {
             FTWebControl.FTWebButton @__ctrl;
-            System.IServiceProvider @__serviceProvider = System.Web.HttpRuntime.WebObjectActivator;
+            System.IServiceProvider @__serviceProvider = null;
             if ((@__serviceProvider != null)) {
                 @__ctrl = ((FTWebControl.FTWebButton)(@__serviceProvider.GetService(typeof(FTWebControl.FTWebButton))));
             }
@@ -449,7 +449,7 @@ namespace ASP
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private global::System.Web.UI.WebControls.Label __BuildControllblPGDOWNMsg() {
             global::System.Web.UI.WebControls.Label @__ctrl;
-            System.IServiceProvider @__serviceProvider = System.Web.HttpRuntime.WebObjectActivator;
+            System.IServiceProvider @__serviceProvider = null;
             if ((@__serviceProvider != null)) {
                 @__ctrl = ((global::System.Web.UI.WebControls.Label)(@__serviceProvider.GetService(typeof(global::System.Web.UI.WebControls.Label))));
             }
@@ -483,7 +483,7 @@ namespace ASP
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private global::System.Web.UI.WebControls.View __BuildControlvwProduct() {
             global::System.Web.UI.WebControls.View @__ctrl;
-            System.IServiceProvider @__serviceProvider = System.Web.HttpRuntime.WebObjectActivator;
+            System.IServiceProvider @__serviceProvider = null;
             if ((@__serviceProvider != null)) {
                 @__ctrl = ((global::System.Web.UI.WebControls.View)(@__serviceProvider.GetService(typeof(global::System.Web.UI.WebControls.View))));
             }
@@ -589,7 +589,7 @@ namespace ASP
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private global::System.Web.UI.WebControls.DropDownList __BuildControlddlMoveFromPeriod() {
             global::System.Web.UI.WebControls.DropDownList @__ctrl;
-            System.IServiceProvider @__serviceProvider = System.Web.HttpRuntime.WebObjectActivator;
+            System.IServiceProvider @__serviceProvider = null;
             if ((@__serviceProvider != null)) {
                 @__ctrl = ((global::System.Web.UI.WebControls.DropDownList)(@__serviceProvider.GetService(typeof(global::System.Web.UI.WebControls.DropDownList))));
             }

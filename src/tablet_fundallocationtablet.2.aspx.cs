@@ -1,20 +1,13 @@
-using eBuzzBL;
 using System.Web;
 using System.Web.Security;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using TPException;
-using RENBEMEX.Model.Trading;
-using RENBEMEX.Model.Generic;
-using Microsoft.Rest;
-using RENBEMEX.BL.Trading;
-using RENBEMEX.BL.Generic.DataIntegration;
 using Newtonsoft.Json;
-using GenericBL;
+namespace ASP;
 [System.Web.Script.Services.ScriptService]
-public partial class PaymentGateway_FundAllocation : System.Web.UI.Page
+public partial class tablet_fundallocationtablet_aspx
 {
     private FTWebControl.FTWebLabel __BuildControllblMessage()
     {

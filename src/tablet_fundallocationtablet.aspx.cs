@@ -11,21 +11,13 @@ using System.Xml.Xsl;
 using System.Net.Mail;
 using System.Security.Cryptography;
 using System.Web.Mail;
-using sts.encryptDecrypt;
 using System.Security.Cryptography.X509Certificates;
 
 using eBuzz;
 using eBuzz.Controls;
 using eBuzz.Engines;
-using eBuzz.Cryptor;
 using eBuzz.Commons;
-using eBuzz.Customer;
 
-using RMBO;
-using ORDBO;
-using ORDDAO;
-using ProcurementBO;
-using PGBO;
 
 public partial class PaymentGateway_FundAllocation : TabletBase
 {

@@ -6,23 +6,16 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using FT;
 using FT.GenericBL;
-using FT.GenericDal;
 using FT.PaymentGateway;
 using FT.TradingBL;
 using System.Web;
 using System.Data.Common;
 using System.Data;
 using GenericDBManipulation;
-using GenericCoreLib;
 using System.Data.SqlClient;
-using PGBL;
-using TradeGiftCertificates;
 using FT.PGBL;
-using FT.JsonLib.Requests.Backoffice;
 using System.Collections.Generic;
 using PGRMS;
-using TradingDbInterface.Schedular;
-using eBuzzBL;
 
 
 public partial class PaymentGateway_FundAllocation : BasePage

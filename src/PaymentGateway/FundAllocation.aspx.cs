@@ -1,16 +1,11 @@
-using eBuzzBL;
 using FT;
-using FT.BrokerageCashFlow;
 using FT.GenericBL;
 using FT.iNetNet;
 using FT.TradingBL;
-using FTBusinessSignals;
 using FTWebControl;
-using GenericBL;
 using GenericDBManipulation;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using Newtonsoft.Json;
-using PGBL;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -18,7 +13,6 @@ using System.Data.SqlClient;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using AdvanceFunds = FT.iNetNet.AdvanceFunds;
 using CommonMethods = FT.iNetNet.CommonMethods;
 
 public partial class PaymentGateway_FundAllocation : FT.PaymentGateway.BasePage

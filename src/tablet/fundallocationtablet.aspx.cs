@@ -11,7 +11,7 @@ namespace ASP
     {
         #region "Allocation layout"
 
-        private LiteralControl BuildBalanceFieldSpacer()
+        private LiteralControl __BuildControl__control21()
         {
             return new LiteralControl("\r\n                        ");
         }
@@ -19,7 +19,7 @@ namespace ASP
         /// <summary>
         /// Hidden field holding the balance
         /// </summary>
-        private HtmlInputHidden BuildBalanceField()
+        private HtmlInputHidden __BuildControlhdbalance()
         {
             HtmlInputHidden hidden = new HtmlInputHidden();
             hdbalance = hidden;
@@ -29,12 +29,12 @@ namespace ASP
             return hidden;
         }
 
-        private LiteralControl BuildTextDivSpacer()
+        private LiteralControl __BuildControl__control22()
         {
             return new LiteralControl("\r\n\r\n                        ");
         }
 
-        private HtmlGenericControl BuildTextDiv()
+        private HtmlGenericControl __BuildControllblText()
         {
             HtmlGenericControl div = new HtmlGenericControl("div");
             lblText = div;
@@ -44,7 +44,7 @@ namespace ASP
             return div;
         }
 
-        private LiteralControl BuildOptionsOpening()
+        private LiteralControl __BuildControl__control24()
         {
             return new LiteralControl("\r\n                        <div>\r\n                            ");
         }
@@ -52,7 +52,7 @@ namespace ASP
         /// <summary>
         /// Allocate / withdraw choice list
         /// </summary>
-        private RadioButtonList BuildAllocateWithdrawList()
+        private RadioButtonList __BuildControlradAllocateWithdraw()
         {
             RadioButtonList list = new RadioButtonList();
             radAllocateWithdraw = list;
@@ -74,17 +74,17 @@ namespace ASP
             return list;
         }
 
-        private LiteralControl BuildAllocateWithdrawListSpacer()
+        private LiteralControl __BuildControl__control28()
         {
             return new LiteralControl("\r\n                                ");
         }
 
-        private LiteralControl BuildAllocateRadioSpacer()
+        private LiteralControl __BuildControl__control29()
         {
             return new LiteralControl("\r\n                            ");
         }
 
-        private RadioButton BuildAllocateRadio()
+        private RadioButton __BuildControlRadioButton1()
         {
             RadioButton radio = new RadioButton();
             RadioButton1 = radio;
@@ -99,12 +99,12 @@ namespace ASP
             return radio;
         }
 
-        private LiteralControl BuildAllocateCaption()
+        private LiteralControl __BuildControl__control30()
         {
             return new LiteralControl("\r\n                            Allocate Funds\r\n                            ");
         }
 
-        private RadioButton BuildWithdrawRadio()
+        private RadioButton __BuildControlRadioButton2()
         {
             RadioButton radio = new RadioButton();
             RadioButton2 = radio;
@@ -118,7 +118,7 @@ namespace ASP
             return radio;
         }
 
-        private LiteralControl BuildWithdrawCaption()
+        private LiteralControl __BuildControl__control31()
         {
             return new LiteralControl("\r\n                            Withdraw Funds                          \r\n                        </div>\r\n                        <div id=\"clmenu\" style=\"display: none;\">\r\n                            ");
         }
@@ -126,7 +126,7 @@ namespace ASP
         /// <summary>
         /// Product / periodicity menu
         /// </summary>
-        private Menu BuildProductPeriodMenu()
+        private Menu __BuildControlmnuProdPeriod()
         {
             Menu menu = new Menu();
             mnuProdPeriod = menu;
@@ -150,27 +150,27 @@ namespace ASP
             return menu;
         }
 
-        private LiteralControl BuildTabsHeader()
+        private LiteralControl __BuildControl__control37()
         {
             return new LiteralControl("\r\n                        </div>\r\n                        <section class=\"clearfix pT2\"> \r\n                            <div class=\"tabs\"> \r\n                                <ul>\r\n                                    <li><a href=\"#tabs-0\" onclick=\"javascript:setLnkStatus(1);\">Product Wise</a></li>         \r\n                                    <li><a href=\"#tabs-1\" onclick=\"javascript:setLnkStatus(2);\">Periodicity/Exchange Wise</a></li>           \r\n                                </ul>\r\n                            </div>\r\n                            <div class=\"clear\"></div>\r\n\r\n                            <div class=\"bordered_box\">\r\n                                <div id=\"tabs-0\">\r\n                                    <div class=\"content_text\">\r\n                                        <section class=\"container clearfix\">\r\n                                            ");
         }
 
-        private LiteralControl BuildProductSectionSpacer()
+        private LiteralControl __BuildControl__control38()
         {
             return new LiteralControl("\r\n                                                ");
         }
 
-        private LiteralControl BuildProductPanelSpacer()
+        private LiteralControl __BuildControl__control39()
         {
             return new LiteralControl("\r\n                                                    ");
         }
 
-        private LiteralControl BuildProductContentSpacer()
+        private LiteralControl __BuildControl__control40()
         {
             return new LiteralControl("\r\n                                                        ");
         }
 
-        private LiteralControl BuildProductDivOpening()
+        private LiteralControl __BuildControl__control41()
         {
             return new LiteralControl("\r\n                                                            <div id=\"divProduct\" style=\"overflow: auto;\">\r\n                                                                ");
         }

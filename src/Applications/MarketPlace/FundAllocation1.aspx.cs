@@ -14,8 +14,7 @@ using System.Text.RegularExpressions;
 
 using System.Data.SqlClient;
 using FT;
-using FT.iNetNet;
-using FT.Network;
+using CommonMethods = FT.iNetNet.CommonMethods;
 using FT.GenericBL;
 using FT.TradingBL;
 using Microsoft.Practices.EnterpriseLibrary.Data;
@@ -24,7 +23,6 @@ using System.Security.Cryptography;
 using System.Net.Security;
 using System.Net.Sockets;
 using GenericDBManipulation;
-using FT.Encryption;
 using Newtonsoft.Json;
 using PGRMS;
 using FT.PaymentGateway;

@@ -3,7 +3,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data.SqlClient;
 
-public partial class PaymentGateway_FundAllocation : System.Web.UI.Page 
+public partial class PaymentGateway_FundAllocation : FT.PaymentGateway.BasePage 
 {
 
 	public PaymentGateway_FundAllocation()

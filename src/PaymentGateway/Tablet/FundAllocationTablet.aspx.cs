@@ -3,16 +3,11 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using FTWebControl;
-using FT.SOAIntegration.BL;
-using FT.SOAIntegration.BL.detail;
 
 using System.Web.Compilation;
 using Newtonsoft.Json;
 using System.Data.SqlClient;
-using FT.EBook.BL;
 
-using FT.EBook.BL.detail;
-using FT.GenericDBManipulation;
 using FT.GenericBL;
 #endregion
 

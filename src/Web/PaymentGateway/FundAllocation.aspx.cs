@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using FT;
 using FT.iNetNet;
-using FT.TradingBL ;
 using FT.GenericBL;
 using GenericDBManipulation;
 using System.CodeDom;
