@@ -181,7 +181,8 @@ insert into allocations (fund_type, product_id, from_region_id, to_region_id, op
     ('Indent', 21, 1, 2, 0, 5000, 15000, 0, 185000, 20000, 0, 0, false, null),
     ('Opening Balance', 11, 1, 2, 50000, 0, 0, 0, 450000, 50000, 0, 0, true, now() - interval '3 days'),
     ('Indent', 12, 2, 3, 0, 0, 12000, 2000, 38000, 10000, 0, 0, true, now() - interval '2 days'),
-    ('Opening Balance', 12, 1, 4, 40000, 0, 0, 0, 410000, 40000, 0, 0, true, now() - interval '1 day');
+    ('Opening Balance', 12, 1, 4, 40000, 0, 0, 0, 410000, 40000, 0, 0, true, now() - interval '1 day'),
+    ('Indent', 11, 3, 1, 0, 0, 8000, 0, 92000, 408000, 0, 0, true, now() - interval '4 days');
 insert into period_balances values (1, 1, 1, 50000), (1, 1, 2, 20000), (1, 1, 3, 0), (2, 1, 1, 15000), (2, 1, 2, 5000), (2, 1, 3, 1000);
 insert into period_allocations (emp_id, region_id, pg_product_id, from_periodicity, to_periodicity, amount, requested_by, status, created_date)
-values (101, 1, 1, 1, 2, 5000, 0, 'A', now() - interval '5 days');
+values (101, 1, 1, 1, 2, 5000, 0, 'A', now() - interval '5 days'), (102, 2, 1, 2, 3, 1000, 102, 'P', now() - interval '1 day');
