@@ -2,9 +2,6 @@
 /// PaymentGateway_FundAllocation class: the controls of ~/tablet/fundallocationtablet.aspx
 /// that the code-behind uses and tablet_fundallocationtablet.aspx.designer.cs does not declare.
 /// </summary>
-/// <remarks>
-/// Auto-generated partial class.
-/// </remarks>
 public partial class PaymentGateway_FundAllocation {
 
     protected global::System.Web.UI.HtmlControls.HtmlHead Head1;

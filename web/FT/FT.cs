@@ -126,6 +126,13 @@ namespace FT.PaymentGateway
             }
         }
 
+        /// <summary>A page that sends the browser elsewhere renders nothing.</summary>
+        protected override void Render(System.Web.UI.HtmlTextWriter writer)
+        {
+            if (Response.RedirectLocation == null)
+                base.Render(writer);
+        }
+
         /// <summary>Title of the page's error message boxes (appSettings ERROR_MESSAGE_TITLE).</summary>
         public string ErrorMessageTitle
         {
