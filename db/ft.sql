@@ -169,3 +169,22 @@ begin
     return (select r.nstatus from fund_allocation_requests r
              where r.sreferenceno = p_referenceno order by r.nrequestid desc limit 1);
 end $$;
+
+-- The terminal's sign-in (stubs/signin): the client's group, dealer and manager, and the session id it hands on.
+create or replace function stp_WAGetSignInDetails(p_clientid text)
+returns table("sGroupId" text, "sDealerCode" text, "sGroupCode" text, "sManagerIP" text)
+language plpgsql as $$
+begin
+    return query
+    select u.sgroupid, u.sdealercode, u.sgroupcode, m.smanagerip
+      from users u left join managers m on m.nmanagerid = u.nmanagerid
+     where u.sclientid = p_clientid
+     order by u.sgroupid;
+end $$;
+
+create or replace function stp_WAUpdateSessionId(p_clientid text, p_groupid text, p_sessionid text)
+returns void
+language plpgsql as $$
+begin
+    update users set ssessionid = p_sessionid where sclientid = p_clientid and sgroupid = p_groupid;
+end $$;
