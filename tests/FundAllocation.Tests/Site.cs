@@ -4,6 +4,10 @@ using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
+using Xunit;
+
+// The tests share the site and its demo database: one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace FundAllocation.Tests
 {
