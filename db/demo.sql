@@ -1,5 +1,6 @@
 -- Demo data (the same in netnet and netnet_om).
--- Clients: ODIN01 (ODIN user) and WEB01 (non-ODIN user), group GRP01, manager 127.0.0.1.
+-- Clients: ODIN01 (ODIN user) and WEB01 (non-ODIN user), group GRP01, manager 127.0.0.1;
+-- ODIN02 (ODIN user without IPO, no funds): the lists leave out IPO (7).
 -- Product 2 (Derivatives) has an early withdrawal cut-off (00:01): withdrawing from it gives PG09.
 
 insert into managers (nmanagerid, smanagerip, sdealerid, nstatus) values
@@ -8,12 +9,14 @@ insert into managers (nmanagerid, smanagerip, sdealerid, nstatus) values
 insert into users (sclientid, sgroupid, spassword, bodinuser, bloginthroughodin, smanagerversion,
                    sdealercode, sgroupcode, nmanagerid, ssessionid) values
     ('ODIN01', 'GRP01', 'odin01', true,  false, '10.0', 'D001', 'G001', 1, 'SESSODIN01'),
-    ('WEB01',  'GRP01', 'web01',  false, false, '10.0', 'D002', 'G001', 1, 'SESSWEB01');
+    ('WEB01',  'GRP01', 'web01',  false, false, '10.0', 'D002', 'G001', 1, 'SESSWEB01'),
+    ('ODIN02', 'GRP01', 'odin02', true,  false, '10.0', 'D003', 'G001', 1, 'SESSODIN02');
 
 -- 2 (Mutual Fund) lets product 8 show, 3 (IPO) lets product 7 show
 insert into user_products (sclientid, sgroupid, sproductid, sproductname) values
     ('ODIN01', 'GRP01', '1', 'NetNet'), ('ODIN01', 'GRP01', '2', 'Mutual Fund'), ('ODIN01', 'GRP01', '3', 'IPO'),
-    ('WEB01',  'GRP01', '1', 'NetNet'), ('WEB01',  'GRP01', '2', 'Mutual Fund'), ('WEB01',  'GRP01', '3', 'IPO');
+    ('WEB01',  'GRP01', '1', 'NetNet'), ('WEB01',  'GRP01', '2', 'Mutual Fund'), ('WEB01',  'GRP01', '3', 'IPO'),
+    ('ODIN02', 'GRP01', '1', 'NetNet'), ('ODIN02', 'GRP01', '2', 'Mutual Fund');
 
 insert into product_master (nproductid, sproductname, dtcutofftime, bodin, nsequenceid, sstatus) values
     (1, 'Equity',      '23:59', false, 1, 'A'),

@@ -211,6 +211,14 @@ begin
     values (p_fromproductid, p_toproductid, p_clientid, p_amount, p_referenceno,
         p_userid, p_groupid, p_remarks1, p_remarks2, p_sendtoodin <> 0, p_loginthroughodin <> 0, p_backoffice <> 0,
         p_managerversion, p_bankid, p_accountno, 'P');
+    -- a move between a product the gateway keeps (IPO 7, MF 8) and one of the manager's: the manager books its
+    -- side (TRANSFER), the gateway's side is booked here (moves within the gateway: stp_PGMoveFunds)
+    if (p_fromproductid in (7, 8)) <> (p_toproductid in (7, 8)) then
+        insert into product_balances (sclientid, sgroupid, nproductid, nbalance)
+        values (p_clientid, p_groupid, case when p_toproductid in (7, 8) then p_toproductid else p_fromproductid end,
+                case when p_toproductid in (7, 8) then p_amount else -p_amount end)
+        on conflict (sclientid, sgroupid, nproductid) do update set nbalance = product_balances.nbalance + excluded.nbalance;
+    end if;
 end $$;
 
 create or replace function stp_PGInsertFundAllocationRequest(p_productid integer, p_clientid text, p_amount numeric,
