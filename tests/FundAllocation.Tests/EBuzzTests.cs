@@ -6,7 +6,6 @@ namespace FundAllocation.Tests
     // The eBuzz fund allocation page, signed in through its sign-in stand-in.
     public class EBuzzTests
     {
-        private const string Page = "/ebuzz/PaymentGateway/FundAllocation.aspx";
         private const string P = "ctl00$cphMain$";
 
         private static Site SignIn(string userCode)
@@ -18,11 +17,10 @@ namespace FundAllocation.Tests
             return site;
         }
 
-        private static Dictionary<string, string> Fields(params string[] pairs)
+        private static string[] Fields(params string[] pairs)
         {
-            var d = new Dictionary<string, string>();
-            for (int i = 0; i < pairs.Length; i += 2) d[P + pairs[i]] = pairs[i + 1];
-            return d;
+            for (int i = 0; i < pairs.Length; i += 2) pairs[i] = P + pairs[i];
+            return pairs;
         }
 
         [Theory]
@@ -53,10 +51,10 @@ namespace FundAllocation.Tests
         public void ViewFiltersByProductTypeAndRefusesAnUnmappedType()
         {
             var site = SignIn("E2001");
-            site.PostBack(Page, "", Fields("ddlProductType", "1", "btnView", "View"));
+            site.Post("", Fields("ddlProductType", "1", "btnView", "View"));
             Assert.Contains("NSE Cash", site.Html);
             Assert.DoesNotContain("MCX Futures", site.Html);
-            site.PostBack(Page, "", Fields("ddlProductType", "2", "btnView", "View"));
+            site.Post("", Fields("ddlProductType", "2", "btnView", "View"));
             Assert.Contains("Product type Commodity is not mapped to you.", site.Html);
         }
 
@@ -64,10 +62,10 @@ namespace FundAllocation.Tests
         public void ReleaseToAndReleaseFromRebindTheGrid()
         {
             var site = SignIn("E2001");
-            site.PostBack(Page, P + "rdbTransactionType$1", Fields("rdbTransactionType", "Release To"));
+            site.Post(P + "rdbTransactionType$1", Fields("rdbTransactionType", "Release To"));
             Assert.Contains("lblTransacionType\">Release To", site.Html);
             Assert.Contains("50000.00", site.Html);
-            site.PostBack(Page, P + "rdbTransactionType$0", Fields("rdbTransactionType", "Release From"));
+            site.Post(P + "rdbTransactionType$0", Fields("rdbTransactionType", "Release From"));
             Assert.Contains("12000.00", site.Html);
         }
 
@@ -75,11 +73,11 @@ namespace FundAllocation.Tests
         public void EditOpensTheAllocationFormAndSubmitSavesIt()
         {
             var site = SignIn("E2001");
-            site.PostBack(Page, P + "dgCurrentAllocation$ctl02$lnkEdit", Fields("rdbFundType", "Indent"));
+            site.Post(P + "dgCurrentAllocation$ctl02$lnkEdit", Fields("rdbFundType", "Indent"));
             Assert.Contains("hFromEditMode\" value=\"True\"", site.Html);
             Assert.Contains("lblClosingBalance\">370000.00", site.Html);
             Assert.Contains("disabled=\"disabled\"", site.Html);
-            site.PostBack(Page, "", Fields("rdbFundType", "Indent", "btnSubmit", "Submit"));
+            site.Post("", Fields("rdbFundType", "Indent", "btnSubmit", "Submit"));
             Assert.Contains("value=\"1\"", site.Html);
         }
 
@@ -87,18 +85,18 @@ namespace FundAllocation.Tests
         public void PeriodicityAllocationWaitsForFinanceHOUnlessFinanceHOMovesIt()
         {
             var site = SignIn("E2001");
-            site.PostBack(Page, P + "ddlMoveToPeriod", Fields("ddlMoveToPeriod", "2"));
+            site.Post(P + "ddlMoveToPeriod", Fields("ddlMoveToPeriod", "2"));
             Assert.Contains("lblToBalancePeriod\">5000.00", site.Html);
-            site.PostBack(Page, "", Fields("ddlMoveFromPeriod", "1", "ddlMoveToPeriod", "2", "txtPeriodAmount", "2500", "btnSubmitPeriod", "Submit"));
+            site.Post("", Fields("ddlMoveFromPeriod", "1", "ddlMoveToPeriod", "2", "txtPeriodAmount", "2500", "btnSubmitPeriod", "Submit"));
             Assert.Contains("Periodicity Allocation Submitted Successfully", site.Html);
             Assert.Contains("Pending with Finance HO", site.Html);
 
             var ho = SignIn("E1001");
-            ho.PostBack(Page, P + "ddlMoveToPeriod", Fields("ddlMoveToPeriod", "2"));
+            ho.Post(P + "ddlMoveToPeriod", Fields("ddlMoveToPeriod", "2"));
             Assert.Contains("lblToBalancePeriod\">20000.00", ho.Html);
-            ho.PostBack(Page, "", Fields("ddlMoveFromPeriod", "1", "ddlMoveToPeriod", "2", "txtPeriodAmount", "10000", "btnSubmitPeriod", "Submit"));
+            ho.Post("", Fields("ddlMoveFromPeriod", "1", "ddlMoveToPeriod", "2", "txtPeriodAmount", "10000", "btnSubmitPeriod", "Submit"));
             Assert.Contains("Moved", ho.Html);
-            ho.PostBack(Page, P + "ddlMoveToPeriod", Fields("ddlMoveToPeriod", "1"));
+            ho.Post(P + "ddlMoveToPeriod", Fields("ddlMoveToPeriod", "1"));
             Assert.Contains("lblToBalancePeriod\">40000.00", ho.Html);
         }
     }

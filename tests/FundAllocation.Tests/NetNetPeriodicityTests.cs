@@ -15,7 +15,6 @@ namespace FundAllocation.Tests
     // The exchange-wise (periodicity) tab of /tablet/fundallocationtablet.aspx, as the non-ODIN client WEB01.
     public class NetNetPeriodicityTests
     {
-        private const string Page = "/tablet/fundallocationtablet.aspx";
         private const string ExchangeTab = "class=\"level1 selected\" href=\"javascript:__doPostBack(&#39;mnuProdPeriod&#39;,&#39;1&#39;)\">Exchange Wise";
         private const string Success = "Request for Allocating Funds has been successfully sent, click on Refresh to view updated Funds View";
 
@@ -25,25 +24,11 @@ namespace FundAllocation.Tests
             var site = new Site();
             site.Get("/signin.aspx?client=WEB01");
             site.Follow();
-            Post(site, "radAllocateWithdraw$0", "radAllocateWithdraw", "Allocate Funds");
-            Post(site, "mnuProdPeriod", "__EVENTARGUMENT", "1");
+            site.Post("radAllocateWithdraw$0", "radAllocateWithdraw", "Allocate Funds");
+            site.Post("mnuProdPeriod", "__EVENTARGUMENT", "1");
             Assert.Contains(ExchangeTab, site.Html);
             Assert.Contains("id=\"ddlMoveFromPeriod\"", site.Html);
             return site;
-        }
-
-        // Posts back as a browser does: the checked radios and selected options too, then the given name/value pairs.
-        private static string Post(Site site, string target, params string[] nameValues)
-        {
-            var fields = new Dictionary<string, string>();
-            foreach (Match m in Regex.Matches(site.Html, "<input[^>]*type=\"radio\"[^>]*checked[^>]*>"))
-                fields[Regex.Match(m.Value, "name=\"([^\"]*)\"").Groups[1].Value] = Regex.Match(m.Value, "value=\"([^\"]*)\"").Groups[1].Value;
-            foreach (Match m in Regex.Matches(site.Html, "<select name=\"([^\"]*)\".*?</select>", RegexOptions.Singleline))
-                fields[m.Groups[1].Value] = Options(site, m.Groups[1].Value, true).FirstOrDefault() ?? "0";
-            for (int i = 0; i < nameValues.Length; i += 2) fields[nameValues[i]] = nameValues[i + 1];
-            var html = site.PostBack(Page, target, fields);
-            Assert.Equal(200, (int)site.Response.StatusCode);
-            return html;
         }
 
         // A list's option values (or only the selected one, else the first).
@@ -63,8 +48,8 @@ namespace FundAllocation.Tests
         // Picks From and To: their balances in rupees.
         private static (double From, double To) Pick(Site site, string from, string to)
         {
-            Post(site, "ddlMoveFromPeriod", "ddlMoveFromPeriod", from);
-            Post(site, "ddlMoveToPeriod", "ddlMoveToPeriod", to);
+            site.Post("ddlMoveFromPeriod", "ddlMoveFromPeriod", from);
+            site.Post("ddlMoveToPeriod", "ddlMoveToPeriod", to);
             return (Rupees(Span(site, "lblFromBalancePeriod")), Rupees(Span(site, "lblToBalancePeriod")));
         }
 
@@ -74,17 +59,9 @@ namespace FundAllocation.Tests
             return double.Parse(text.Replace(",", ""), CultureInfo.InvariantCulture);
         }
 
-        // The repository the tests run in: the folder with run.sh.
-        private static string Root()
-        {
-            var dir = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "run.sh"))) dir = dir.Parent;
-            return dir.FullName;
-        }
-
         private static string Submit(Site site, string amount)
         {
-            Post(site, "", "btnSubmitPeriod", "Submit", "txtPeriodAmount", amount);
+            site.Post("", "btnSubmitPeriod", "Submit", "txtPeriodAmount", amount);
             return Span(site, "lblPeriodMessage");
         }
 
@@ -97,14 +74,14 @@ namespace FundAllocation.Tests
             Assert.Equal(new[] { "0" }, Options(site, "ddlMoveToPeriod"));
             Assert.Equal("0.00", Span(site, "lblFromBalancePeriod"));
 
-            Post(site, "ddlMoveFromPeriod", "ddlMoveFromPeriod", "1");
+            site.Post("ddlMoveFromPeriod", "ddlMoveFromPeriod", "1");
             Assert.Equal(new[] { "0", "2", "4" }, Options(site, "ddlMoveToPeriod"));
             Assert.True(Rupees(Span(site, "lblFromBalancePeriod")) > 0);
             Assert.Equal("0.00", Span(site, "lblToBalancePeriod"));
-            Post(site, "ddlMoveToPeriod", "ddlMoveToPeriod", "4");
+            site.Post("ddlMoveToPeriod", "ddlMoveToPeriod", "4");
             Assert.True(Rupees(Span(site, "lblToBalancePeriod")) > 0);
 
-            Post(site, "ddlMoveFromPeriod", "ddlMoveFromPeriod", "4");
+            site.Post("ddlMoveFromPeriod", "ddlMoveFromPeriod", "4");
             Assert.Equal(new[] { "0", "1", "2" }, Options(site, "ddlMoveToPeriod"));
         }
 
@@ -135,29 +112,11 @@ namespace FundAllocation.Tests
         {
             var site = Open();
             var before = Pick(site, "1", "2");
-            var pidFile = Path.Combine(Root(), "run", "odin.pid");
-            var odin = Process.GetProcessById(int.Parse(File.ReadAllText(pidFile).Trim()));
-            odin.Kill();
-            odin.WaitForExit();
-            try
+            Site.ManagerDown(() =>
             {
                 Assert.Equal("NetNet Service is not running. Please contact administrator", Submit(site, "100"));
                 Assert.Equal(before, Pick(site, "1", "2"));
-            }
-            finally
-            {
-                // started again as run.sh starts it, the environment (ODIN_PORT, ...) passed on
-                var sh = Process.Start(new ProcessStartInfo("/bin/sh", "-c \"nohup dotnet stubs/odin/bin/OdinStandIn.dll >>run/odin.log 2>&1 </dev/null & echo $!\"")
-                    { WorkingDirectory = Root(), RedirectStandardOutput = true });
-                File.WriteAllText(pidFile, sh.StandardOutput.ReadToEnd());
-                sh.WaitForExit();
-                var port = int.Parse(Environment.GetEnvironmentVariable("ODIN_PORT") ?? "7400");
-                for (int i = 0; ; i++)
-                {
-                    try { using (new TcpClient("127.0.0.1", port)) break; }
-                    catch (SocketException) when (i < 120) { Thread.Sleep(500); }
-                }
-            }
+            });
         }
 
         [Fact]
@@ -167,7 +126,7 @@ namespace FundAllocation.Tests
             var picked = Pick(site, "2", "1");
             Assert.Equal("Please enter Amount greater than 0", Submit(site, "0"));
 
-            Post(site, "", "btnClearPeriod", "Clear", "txtPeriodAmount", "5");
+            site.Post("", "btnClearPeriod", "Clear", "txtPeriodAmount", "5");
             Assert.Equal("", Span(site, "lblPeriodMessage"));
             Assert.Equal(new[] { "0", "1", "2", "4" }, Options(site, "ddlMoveFromPeriod"));
             Assert.Equal("0", Options(site, "ddlMoveFromPeriod", true)[0]);
@@ -176,11 +135,11 @@ namespace FundAllocation.Tests
             Assert.Matches("<input [^>]*name=\"txtPeriodAmount\" id=\"txtPeriodAmount\" />", site.Html);
 
             // Refresh asks the manager for the funds view again and stays on the tab as it was
-            var log = Path.Combine(Root(), "run", "odin.log");
+            var log = Path.Combine(Site.Root(), "run", "odin.log");
             Func<int> requests = () => Regex.Matches(File.ReadAllText(log), @"RMSQ 7 WEB01 ").Count;
             Assert.Equal(picked, Pick(site, "2", "1"));
             int sent = requests();
-            Post(site, "", "btnRefreshPeriod", "Refresh");
+            site.Post("", "btnRefreshPeriod", "Refresh");
             Assert.True(requests() > sent);
             Assert.Contains(ExchangeTab, site.Html);
             Assert.Equal(("2", "1"), (Options(site, "ddlMoveFromPeriod", true)[0], Options(site, "ddlMoveToPeriod", true)[0]));

@@ -20,16 +20,9 @@ namespace FundAllocation.Tests
         private const string WDSent = "Request for Withdraw Funds has been successfully sent";
         private const string Down = "NetNet Service is not running. Please contact administrator";
 
-        private static string Root()
-        {
-            var dir = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "run.sh"))) dir = dir.Parent;
-            return dir.FullName;
-        }
-
         private static string Log()
         {
-            return File.ReadAllText(Path.Combine(Root(), "web", "App_Data", "logs", "netnet.log"));
+            return File.ReadAllText(Path.Combine(Site.Root(), "web", "App_Data", "logs", "netnet.log"));
         }
 
         // Signs the client in through the terminal's sign-in and opens the page.
@@ -46,26 +39,8 @@ namespace FundAllocation.Tests
         private static Site OpenAllocate(string client = "ODIN01")
         {
             var site = Open(client);
-            Post(site, "radAllocateWithdraw$0", "radAllocateWithdraw", "Allocate Funds");
+            site.Post("radAllocateWithdraw$0", "radAllocateWithdraw", "Allocate Funds");
             return site;
-        }
-
-        // Posts the page back as a browser does: its texts, checked radios and selected options, then the given fields.
-        private static void Post(Site site, string target, params string[] pairs)
-        {
-            var f = new Dictionary<string, string>();
-            foreach (Match m in Regex.Matches(site.Html, "<input[^>]*type=\"(text|radio)\"[^>]*>"))
-                if (m.Groups[1].Value == "text" || m.Value.Contains("checked=\"checked\""))
-                    f[Regex.Match(m.Value, "name=\"([^\"]*)\"").Groups[1].Value] = WebUtility.HtmlDecode(Regex.Match(m.Value, "value=\"([^\"]*)\"").Groups[1].Value);
-            foreach (Match m in Regex.Matches(site.Html, "<select name=\"([^\"]*)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
-            {
-                var o = Regex.Match(m.Groups[2].Value, "<option selected=\"selected\" value=\"([^\"]*)\"");
-                if (!o.Success) o = Regex.Match(m.Groups[2].Value, "<option value=\"([^\"]*)\"");
-                if (o.Success) f[m.Groups[1].Value] = WebUtility.HtmlDecode(o.Groups[1].Value);
-            }
-            for (int i = 0; i < pairs.Length; i += 2) f[pairs[i]] = pairs[i + 1];
-            site.PostBack(Page, target, f);
-            Assert.Equal(200, (int)site.Response.StatusCode);
         }
 
         // An element's text, a select's options as "value=text|..." (* = selected), null when not rendered.
@@ -107,25 +82,6 @@ namespace FundAllocation.Tests
             var psi = new ProcessStartInfo("psql", "-h 127.0.0.1 -U netnet -d " + db + " -tA -F \"|\" -c \"" + query + "\"") { RedirectStandardOutput = true };
             psi.Environment["PGPASSWORD"] = "netnet";
             using (var p = Process.Start(psi)) { string s = p.StandardOutput.ReadToEnd(); p.WaitForExit(); return s.Trim(); }
-        }
-
-        // Runs the action with the ODIN manager stand-in stopped, then starts it again as run.sh does.
-        private static void ManagerDown(Action action)
-        {
-            string run = Path.Combine(Root(), "run");
-            using (var odin = Process.GetProcessById(int.Parse(File.ReadAllText(Path.Combine(run, "odin.pid")).Trim())))
-            {
-                odin.Kill();
-                odin.WaitForExit();
-            }
-            try { action(); }
-            finally
-            {
-                Process.Start("bash", "-c \"setsid nohup dotnet '" + Root() + "/stubs/odin/bin/OdinStandIn.dll' >'" + run
-                    + "/odin.log' 2>&1 & echo $! >'" + run + "/odin.pid'\"").WaitForExit();
-                for (int i = 0; i < 120; i++, Thread.Sleep(500))
-                    try { using (new TcpClient("127.0.0.1", 7400)) break; } catch (SocketException) { }
-            }
         }
 
         [Fact]
@@ -190,7 +146,7 @@ namespace FundAllocation.Tests
             Assert.Null(El(site, "CustArea12Withdrawal"));
             Assert.Null(El(site, "ddlWDFrom"));
 
-            Post(site, "radAllocateWithdraw$1", "radAllocateWithdraw", "Withdraw Funds");
+            site.Post("radAllocateWithdraw$1", "radAllocateWithdraw", "Withdraw Funds");
             Assert.Equal("0=Select|*1=Equity|2=Derivatives|7=IPO|8=Mutual Fund", El(site, "ddlWDFrom"));
             Assert.StartsWith("Withdrawal requests made after", El(site, "CustArea12Withdrawal"));
             Assert.Null(El(site, "CustArea11Alloc"));
@@ -202,7 +158,7 @@ namespace FundAllocation.Tests
         [Fact]
         public void DowntimeAndReserveBlockFollowTheSettings()
         {
-            string config = Path.Combine(Root(), "web", "web.config"), text = File.ReadAllText(config);
+            string config = Path.Combine(Site.Root(), "web", "web.config"), text = File.ReadAllText(config);
             Func<Site> openWhenLoaded = () =>
             {
                 for (int i = 0; ; i++)
@@ -218,10 +174,10 @@ namespace FundAllocation.Tests
                 Assert.Equal("Fund withdrawal is not available at this time. Please try later.", El(site, "lblPGDOWNMsg"));
                 Assert.Contains("id=\"btnWDSubmit\" type=\"button\" class=\"btn1\" value=\"Submit\" onclick=\"javascript:return WithdrawSubmit();\" disabled=\"disabled\"", site.Html);
                 decimal equity = Grid(site)["Equity"], ipo = Grid(site)["IPO"];
-                Post(site, "radAllocateWithdraw$0", "radAllocateWithdraw", "Allocate Funds");
+                site.Post("radAllocateWithdraw$0", "radAllocateWithdraw", "Allocate Funds");
                 Assert.Null(El(site, "lblPGDOWNMsg"));
-                Post(site, "ddlMoveFrom", "ddlMoveFrom", "1");
-                Post(site, "ddlMoveTo", "ddlMoveTo", "7");
+                site.Post("ddlMoveFrom", "ddlMoveFrom", "1");
+                site.Post("ddlMoveTo", "ddlMoveTo", "7");
                 Assert.Equal(equity, Amount(El(site, "lblFromBalance")));
                 Assert.Equal(ipo, Amount(El(site, "lblToBalance")));
                 File.WriteAllText(config, text);
@@ -244,18 +200,18 @@ namespace FundAllocation.Tests
         {
             var site = OpenAllocate();
             var grid = Grid(site);
-            Post(site, "ddlMoveFrom", "ddlMoveFrom", "1");
+            site.Post("ddlMoveFrom", "ddlMoveFrom", "1");
             Assert.Equal(grid["Equity"], Amount(El(site, "lblFromBalance")));
             Assert.Equal("0=Select|2=Derivatives|7=IPO|8=Mutual Fund", El(site, "ddlMoveTo"));
             Assert.Equal("0.00", El(site, "lblToBalance"));
-            Post(site, "ddlMoveTo", "ddlMoveTo", "2");
+            site.Post("ddlMoveTo", "ddlMoveTo", "2");
             Assert.Equal(grid["Derivatives"], Amount(El(site, "lblToBalance")));
-            Post(site, "ddlMoveFrom", "ddlMoveFrom", "8");
+            site.Post("ddlMoveFrom", "ddlMoveFrom", "8");
             Assert.Equal(grid["Mutual Fund"], Amount(El(site, "lblFromBalance")));
             Assert.Equal("0=Select|1=Equity|2=Derivatives|7=IPO", El(site, "ddlMoveTo"));
-            Post(site, "ddlMoveTo", "ddlMoveTo", "7");
+            site.Post("ddlMoveTo", "ddlMoveTo", "7");
             Assert.Equal(grid["IPO"], Amount(El(site, "lblToBalance")));
-            Post(site, "ddlMoveFrom", "ddlMoveFrom", "0");
+            site.Post("ddlMoveFrom", "ddlMoveFrom", "0");
             Assert.Equal("0.00", El(site, "lblFromBalance"));
             Assert.Equal("0=Select", El(site, "ddlMoveTo"));
         }
@@ -265,9 +221,9 @@ namespace FundAllocation.Tests
         {
             var site = Open("ODIN02");
             Assert.Equal("0=Select|*1=Equity|2=Derivatives|8=Mutual Fund", El(site, "ddlWDFrom"));
-            Post(site, "radAllocateWithdraw$0", "radAllocateWithdraw", "Allocate Funds");
+            site.Post("radAllocateWithdraw$0", "radAllocateWithdraw", "Allocate Funds");
             Assert.Equal("0=Select|1=Equity|2=Derivatives|8=Mutual Fund", El(site, "ddlMoveFrom"));
-            Post(site, "ddlMoveFrom", "ddlMoveFrom", "8");
+            site.Post("ddlMoveFrom", "ddlMoveFrom", "8");
             Assert.Equal("0=Select|1=Equity|2=Derivatives", El(site, "ddlMoveTo"));
         }
 
@@ -280,12 +236,12 @@ namespace FundAllocation.Tests
         {
             var site = OpenAllocate();
             var before = Grid(site);
-            Post(site, "ddlMoveFrom", "ddlMoveFrom", from);
-            Post(site, "ddlMoveTo", "ddlMoveTo", to);
-            Post(site, "", "txtAllocAmount", amount, "btnSubmitTemp", "Submit");
+            site.Post("ddlMoveFrom", "ddlMoveFrom", from);
+            site.Post("ddlMoveTo", "ddlMoveTo", to);
+            site.Post("", "txtAllocAmount", amount, "btnSubmitTemp", "Submit");
             Assert.StartsWith(Sent + ", click on Refresh to view updated Funds View<Br/>", El(site, "lblMessage"));
             string refNo = RefNo(site);
-            Post(site, "", "btnRefresh", "Refresh");
+            site.Post("", "btnRefresh", "Refresh");
             Assert.Equal(before[fromName] - Amount(amount), Grid(site)[fromName]);
             Assert.Equal(before[toName] + Amount(amount), Grid(site)[toName]);
             Assert.Equal(from + "|" + to + "|" + amount + "00.00", Sql("netnet", "select nfromproductid, ntoproductid, namount from fund_withdrawal_requests where sreferenceno = '" + refNo + "'"));
@@ -298,9 +254,9 @@ namespace FundAllocation.Tests
         public void AllocateRefusesAnAmountOfZeroOrAboveTheBalance(string amount, string message)
         {
             var site = OpenAllocate();
-            Post(site, "ddlMoveFrom", "ddlMoveFrom", "1");
-            Post(site, "ddlMoveTo", "ddlMoveTo", "2");
-            Post(site, "", "txtAllocAmount", amount, "btnSubmitTemp", "Submit");
+            site.Post("ddlMoveFrom", "ddlMoveFrom", "1");
+            site.Post("ddlMoveTo", "ddlMoveTo", "2");
+            site.Post("", "txtAllocAmount", amount, "btnSubmitTemp", "Submit");
             Assert.Equal(message, El(site, "lblMessage"));
         }
 
@@ -308,15 +264,15 @@ namespace FundAllocation.Tests
         public void AllocateRefusesAnAmountAboveTheBalanceLeftAfterAnotherMove()
         {
             var site = OpenAllocate("WEB01");
-            Post(site, "ddlMoveFrom", "ddlMoveFrom", "1");
-            Post(site, "ddlMoveTo", "ddlMoveTo", "2");
+            site.Post("ddlMoveFrom", "ddlMoveFrom", "1");
+            site.Post("ddlMoveTo", "ddlMoveTo", "2");
             decimal shown = Amount(El(site, "lblFromBalance"));
             var other = OpenAllocate("WEB01");
-            Post(other, "ddlMoveFrom", "ddlMoveFrom", "1");
-            Post(other, "ddlMoveTo", "ddlMoveTo", "2");
-            Post(other, "", "txtAllocAmount", "100", "btnSubmitTemp", "Submit");
+            other.Post("ddlMoveFrom", "ddlMoveFrom", "1");
+            other.Post("ddlMoveTo", "ddlMoveTo", "2");
+            other.Post("", "txtAllocAmount", "100", "btnSubmitTemp", "Submit");
             Assert.Contains(Sent, El(other, "lblMessage"));
-            Post(site, "", "txtAllocAmount", (shown - 50).ToString(CultureInfo.InvariantCulture), "btnSubmitTemp", "Submit");
+            site.Post("", "txtAllocAmount", (shown - 50).ToString(CultureInfo.InvariantCulture), "btnSubmitTemp", "Submit");
             Assert.Equal("Insufficient balance in the selected product", El(site, "lblMessage"));
             Assert.Equal(shown - 100, Amount(El(site, "lblFromBalance")));
         }
@@ -325,19 +281,19 @@ namespace FundAllocation.Tests
         public void AllocateAndWithdrawSayWhenTheManagerIsDown()
         {
             var site = OpenAllocate();
-            Post(site, "ddlMoveFrom", "ddlMoveFrom", "1");
-            Post(site, "ddlMoveTo", "ddlMoveTo", "2");
+            site.Post("ddlMoveFrom", "ddlMoveFrom", "1");
+            site.Post("ddlMoveTo", "ddlMoveTo", "2");
             var wd = Open();
             var before = Grid(wd);
-            ManagerDown(() =>
+            Site.ManagerDown(() =>
             {
-                Post(site, "", "txtAllocAmount", "10", "btnSubmitTemp", "Submit");
+                site.Post("", "txtAllocAmount", "10", "btnSubmitTemp", "Submit");
                 Assert.Equal(Down, El(site, "lblMessage"));
-                Post(wd, "", "txtWDAmount", "10", "btnWDSubmitTemp", "Submit");
+                wd.Post("", "txtWDAmount", "10", "btnWDSubmitTemp", "Submit");
                 Assert.Equal(Down, El(wd, "lblMessage"));
                 Assert.StartsWith("*0=Select", El(wd, "ddlWDFrom"));
             });
-            Post(wd, "", "btnWDRefresh", "Refresh");
+            wd.Post("", "btnWDRefresh", "Refresh");
             Assert.Equal(before, Grid(wd));
         }
 
@@ -348,15 +304,15 @@ namespace FundAllocation.Tests
             var grid = Grid(site);
             Assert.Equal("0=Select Bank|*HDFC=HDFC Bank|ICICI=ICICI Bank", El(site, "cmbBankSelection"));
             Assert.Equal("0=Select Bank Account|*50100012345678#^#CUST001=50100012345678", El(site, "ddlBankacct"));
-            Post(site, "ddlWDFrom", "ddlWDFrom", "8");
+            site.Post("ddlWDFrom", "ddlWDFrom", "8");
             Assert.Equal(grid["Mutual Fund"], Amount(El(site, "lblWDBalance")));
             Assert.Equal("0=Select Bank|*HDFC=HDFC Bank", El(site, "cmbBankSelection"));
             Assert.Equal("0=Select Bank Account|*50100012345678#^#CUST001=50100012345678", El(site, "ddlBankacct"));
-            Post(site, "ddlWDFrom", "ddlWDFrom", "2");
+            site.Post("ddlWDFrom", "ddlWDFrom", "2");
             Assert.Equal(grid["Derivatives"], Amount(El(site, "lblWDBalance")));
 
             site = Open("WEB01");
-            Post(site, "ddlWDFrom", "ddlWDFrom", "8");
+            site.Post("ddlWDFrom", "ddlWDFrom", "8");
             Assert.Equal("0=Select Bank|*HDFC=HDFC Bank|ICICI=ICICI Bank", El(site, "cmbBankSelection"));
             Assert.Equal("0=Select Bank Account|*50100087654321#^#CUST101=50100087654321", El(site, "ddlBankacct"));
         }
@@ -365,11 +321,11 @@ namespace FundAllocation.Tests
         public void BankShowsItsAccounts()
         {
             var site = Open();
-            Post(site, "cmbBankSelection", "cmbBankSelection", "ICICI");
+            site.Post("cmbBankSelection", "cmbBankSelection", "ICICI");
             Assert.Equal("0=Select Bank Account|*001201500123#^#CUST002=001201500123", El(site, "ddlBankacct"));
-            Post(site, "cmbBankSelection", "cmbBankSelection", "HDFC");
+            site.Post("cmbBankSelection", "cmbBankSelection", "HDFC");
             Assert.Equal("0=Select Bank Account|*50100012345678#^#CUST001=50100012345678", El(site, "ddlBankacct"));
-            Post(site, "cmbBankSelection", "cmbBankSelection", "0");
+            site.Post("cmbBankSelection", "cmbBankSelection", "0");
             Assert.Equal("0=Select Bank Account", El(site, "ddlBankacct"));
         }
 
@@ -380,13 +336,13 @@ namespace FundAllocation.Tests
         {
             var site = Open(client);
             var before = Grid(site);
-            Post(site, "ddlWDFrom", "ddlWDFrom", product);
-            Post(site, "cmbBankSelection", "cmbBankSelection", bank);
-            Post(site, "", "txtWDAmount", amount, "btnWDSubmitTemp", "Submit");
+            site.Post("ddlWDFrom", "ddlWDFrom", product);
+            site.Post("cmbBankSelection", "cmbBankSelection", bank);
+            site.Post("", "txtWDAmount", amount, "btnWDSubmitTemp", "Submit");
             Assert.StartsWith("<Br/> " + WDSent + ". Click on Refresh to view updated Funds View<Br/>", El(site, "lblMessage"));
             string refNo = RefNo(site);
             Assert.Equal("*0=Select|1=Equity|2=Derivatives|7=IPO|8=Mutual Fund", El(site, "ddlWDFrom"));
-            Post(site, "", "btnWDRefresh", "Refresh");
+            site.Post("", "btnWDRefresh", "Refresh");
             Assert.Equal(before[name] - Amount(amount), Grid(site)[name]);
             string row = product + "|-" + amount + "00.00|A|" + bank + "|" + account;
             string query = "select nfromproductid, namount, sstatus, sbankid, saccountno from fund_withdrawal_requests where sreferenceno = '" + refNo + "'";
@@ -406,8 +362,8 @@ namespace FundAllocation.Tests
         public void WithdrawRefusesZeroAboveTheBalanceOrAfterTheCutOff(string product, string amount, string message)
         {
             var site = Open();
-            Post(site, "ddlWDFrom", "ddlWDFrom", product);
-            Post(site, "", "txtWDAmount", amount, "btnWDSubmitTemp", "Submit");
+            site.Post("ddlWDFrom", "ddlWDFrom", product);
+            site.Post("", "txtWDAmount", amount, "btnWDSubmitTemp", "Submit");
             Assert.Equal(message, El(site, "lblMessage"));
         }
 
@@ -415,29 +371,29 @@ namespace FundAllocation.Tests
         public void ClearEmptiesTheFormsAndRefreshReloadsThem()
         {
             var site = OpenAllocate();
-            Post(site, "ddlMoveFrom", "ddlMoveFrom", "1");
-            Post(site, "ddlMoveTo", "ddlMoveTo", "2");
-            Post(site, "", "txtAllocAmount", "0", "btnSubmitTemp", "Submit");
-            Post(site, "", "txtAllocAmount", "5", "btnClear", "Clear");
+            site.Post("ddlMoveFrom", "ddlMoveFrom", "1");
+            site.Post("ddlMoveTo", "ddlMoveTo", "2");
+            site.Post("", "txtAllocAmount", "0", "btnSubmitTemp", "Submit");
+            site.Post("", "txtAllocAmount", "5", "btnClear", "Clear");
             Assert.Equal("", El(site, "lblMessage"));
             Assert.StartsWith("*0=Select|1=Equity", El(site, "ddlMoveFrom"));
             Assert.Equal("0.00|0.00", El(site, "lblFromBalance") + "|" + El(site, "lblToBalance"));
             Assert.Contains("name=\"txtAllocAmount\" id=\"txtAllocAmount\" onkeypress", site.Html);
-            Post(site, "ddlMoveFrom", "ddlMoveFrom", "8");
-            Post(site, "", "btnRefresh", "Refresh");
+            site.Post("ddlMoveFrom", "ddlMoveFrom", "8");
+            site.Post("", "btnRefresh", "Refresh");
             Assert.Equal("0=Select|1=Equity|2=Derivatives|7=IPO|8=Mutual Fund", El(site, "ddlMoveFrom"));
             Assert.Equal("0=Select", El(site, "ddlMoveTo"));
             Assert.Equal("0.00", El(site, "lblFromBalance"));
 
             site = Open();
-            Post(site, "", "txtWDAmount", "0", "btnWDSubmitTemp", "Submit");
-            Post(site, "", "txtWDAmount", "5", "btnWDClear", "Clear");
+            site.Post("", "txtWDAmount", "0", "btnWDSubmitTemp", "Submit");
+            site.Post("", "txtWDAmount", "5", "btnWDClear", "Clear");
             Assert.Equal("", El(site, "lblMessage"));
             Assert.StartsWith("*0=Select|1=Equity", El(site, "ddlWDFrom"));
             Assert.Equal("", El(site, "lblWDBalance"));
             Assert.Equal("0=Select Bank", El(site, "cmbBankSelection"));
             Assert.Equal("0=Select Bank Account No", El(site, "ddlBankacct"));
-            Post(site, "", "btnWDRefresh", "Refresh");
+            site.Post("", "btnWDRefresh", "Refresh");
             Assert.StartsWith("0=Select|*1=Equity", El(site, "ddlWDFrom"));
             Assert.Equal(Grid(site)["Equity"], Amount(El(site, "lblWDBalance")));
             Assert.Equal("0=Select Bank|*HDFC=HDFC Bank|ICICI=ICICI Bank", El(site, "cmbBankSelection"));
