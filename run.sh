@@ -39,6 +39,7 @@ daemon() {
     local name=$1; shift
     nohup "$@" >"$RUN/$name.log" 2>&1 &
     echo $! >"$RUN/$name.pid"
+    disown
 }
 
 start() {
@@ -73,9 +74,10 @@ test() {
     build
     stop
     start
-    local rc=0
-    dotnet test "$ROOT/tests/FundAllocation.Tests/FundAllocation.Tests.csproj" -nologo || rc=$?
+    dotnet test "$ROOT/tests/FundAllocation.Tests/FundAllocation.Tests.csproj" -nologo | tee "$RUN/test.log"
+    local rc=${PIPESTATUS[0]}
     stop
+    sed -n 's/.*Failed: *\([0-9]*\), Passed: *\([0-9]*\),.*/tests: \2 passed, \1 failed/p' "$RUN/test.log"
     return $rc
 }
 
