@@ -1,7 +1,7 @@
 -- Demo data (the same in netnet and netnet_om).
 -- Clients: ODIN01 (ODIN user) and WEB01 (non-ODIN user), group GRP01, manager 127.0.0.1;
 -- ODIN02 (ODIN user without IPO, no funds): the lists leave out IPO (7).
--- Product 2 (Derivatives) has an early withdrawal cut-off (00:01): withdrawing from it gives PG09.
+-- Product 2 (Derivatives) has an early withdrawal cut-off (00:00): withdrawing from it gives PG09.
 
 insert into managers (nmanagerid, smanagerip, sdealerid, nstatus) values
     (1, '127.0.0.1', 'MGR01', 0);
@@ -20,7 +20,7 @@ insert into user_products (sclientid, sgroupid, sproductid, sproductname) values
 
 insert into product_master (nproductid, sproductname, dtcutofftime, bodin, nsequenceid, sstatus) values
     (1, 'Equity',      '23:59', false, 1, 'A'),
-    (2, 'Derivatives', '00:01', false, 2, 'A'),
+    (2, 'Derivatives', '00:00', false, 2, 'A'),
     (7, 'IPO',         '23:59', false, 3, 'A'),
     (8, 'Mutual Fund', '23:59', false, 4, 'A');
 

@@ -358,7 +358,7 @@ namespace FundAllocation.Tests
         [Theory]
         [InlineData("1", "0", "Please enter Amount greater than 0")]
         [InlineData("1", "99999999", "Withdrawal amount cannot be more than the available balance")]
-        [InlineData("2", "1", "Fund withdrawal from this product is not allowed after the cut-off time 00:01")]
+        [InlineData("2", "1", "Fund withdrawal from this product is not allowed after the cut-off time 00:00")]
         public void WithdrawRefusesZeroAboveTheBalanceOrAfterTheCutOff(string product, string amount, string message)
         {
             var site = Open();
