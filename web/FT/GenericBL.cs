@@ -112,14 +112,8 @@ namespace FT.GenericBL
         /// <summary>The disclaimer of a screen: columns sDisclaimerName, sDisclaimerText.</summary>
         public static DataTable GetDisclaimerDetails(string strDisclaimerName)
         {
-            int nErr = 0;
-            string strErr = "";
-            DataFetcher df = new DataFetcher(GenericConfigManager.PG_CONN_STRING);
-            DataTable dt = df.ExecuteTable("Exec stp_GetDisclaimerDetails '" + strDisclaimerName.Replace("'", "''") + "'", ref nErr, ref strErr);
-            df.CloseConnection();
-            if (nErr != 0)
-                FT.LogWriter.WriteLog("GenericMethods", "GetDisclaimerDetails", strErr, "GEN");
-            return dt;
+            return Db.Table(GenericConfigManager.PG_CONN_STRING, "Exec stp_GetDisclaimerDetails " + Db.Quote(strDisclaimerName),
+                "GenericMethods", "GetDisclaimerDetails", "GEN");
         }
 
         /// <summary>"a,b" -> "'a','b'" (for an IN list).</summary>

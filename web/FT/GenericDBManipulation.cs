@@ -116,3 +116,53 @@ namespace GenericDBManipulation
         }
     }
 }
+
+namespace FT
+{
+    /// <summary>One call on its own connection, its error logged under the caller's page, method and module.</summary>
+    internal static class Db
+    {
+        public static string Quote(string strValue)
+        {
+            return "'" + (strValue ?? "").Replace("'", "''") + "'";
+        }
+
+        public static DataTable Table(string strConn, string strQuery, string strPage, string strMethod, string strModule)
+        {
+            int nErr = 0;
+            string strErr = "";
+            GenericDBManipulation.DataFetcher df = new GenericDBManipulation.DataFetcher(strConn);
+            DataTable dt = df.ExecuteTable(strQuery, ref nErr, ref strErr);
+            df.CloseConnection();
+            if (nErr != 0)
+                LogWriter.WriteLog(strPage, strMethod, strErr, strModule);
+            return dt;
+        }
+
+        /// <summary>The first value; null for none or NULL.</summary>
+        public static object Scalar(string strConn, string strQuery, string strPage, string strMethod, string strModule)
+        {
+            int nErr = 0;
+            string strErr = "";
+            GenericDBManipulation.DataFetcher df = new GenericDBManipulation.DataFetcher(strConn);
+            object obj = df.ExecuteScalar(strQuery, ref nErr, ref strErr);
+            df.CloseConnection();
+            if (nErr != 0)
+                LogWriter.WriteLog(strPage, strMethod, strErr, strModule);
+            return obj == null || obj is DBNull ? null : obj;
+        }
+
+        /// <summary>True when the statement ran.</summary>
+        public static bool Query(string strConn, string strQuery, string strPage, string strMethod, string strModule)
+        {
+            int nErr = 0;
+            string strErr = "";
+            GenericDBManipulation.DataFetcher df = new GenericDBManipulation.DataFetcher(strConn);
+            df.ExecuteQuery(strQuery, ref nErr, ref strErr);
+            df.CloseConnection();
+            if (nErr != 0)
+                LogWriter.WriteLog(strPage, strMethod, strErr, strModule);
+            return nErr == 0;
+        }
+    }
+}

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
 using System.Globalization;
-using GenericDBManipulation;
 using FT.GenericBL;
 
 namespace FT.PGBL
@@ -69,19 +68,8 @@ namespace FT.PGBL
         {
             string strText = "Fund withdrawal of Rs. " + strAmount + " from " + strProductName + " on " + strDateTime
                            + ": " + strStatus + ". Transaction Reference No: " + strRefNo;
-            int nErr = 0;
-            string strErr = "";
-            DataFetcher df = new DataFetcher(GenericConfigManager.PG_CONN_STRING);
-            df.ExecuteQuery("Exec stp_PGInsertClientMessage '" + Q(strClientId) + "', '" + Q(strGroupId) + "', 'FW', '"
-                + Q(strRefNo) + "', '" + Q(strText) + "'", ref nErr, ref strErr);
-            df.CloseConnection();
-            if (nErr != 0)
-                FT.LogWriter.WriteLog("Message", "SendFundWithdraw", strErr, "PG");
-        }
-
-        private static string Q(string strValue)
-        {
-            return (strValue ?? "").Replace("'", "''");
+            Db.Query(GenericConfigManager.PG_CONN_STRING, "Exec stp_PGInsertClientMessage " + Db.Quote(strClientId) + ", "
+                + Db.Quote(strGroupId) + ", 'FW', " + Db.Quote(strRefNo) + ", " + Db.Quote(strText), "Message", "SendFundWithdraw", "PG");
         }
     }
 }

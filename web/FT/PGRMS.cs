@@ -7,6 +7,7 @@ using System.Linq;
 using System.Net.Sockets;
 using System.Text;
 using GenericDBManipulation;
+using FT;
 using FT.GenericBL;
 
 namespace PGRMS
@@ -72,11 +73,6 @@ namespace PGRMS
             get { return ConfigurationManager.AppSettings["ODIN_MANAGER_ADDRESS"]; }
         }
 
-        private static string Q(string strValue)
-        {
-            return "'" + (strValue ?? "").Replace("'", "''") + "'";
-        }
-
         private static string N(double dValue)
         {
             return dValue.ToString(CultureInfo.InvariantCulture);
@@ -123,60 +119,39 @@ namespace PGRMS
 
         private static bool Query(string strConn, string strQuery, string strMethod)
         {
-            int nErr = 0;
-            string strErr = "";
-            DataFetcher df = new DataFetcher(strConn);
-            df.ExecuteQuery(strQuery, ref nErr, ref strErr);
-            df.CloseConnection();
-            if (nErr != 0)
-                Log(strMethod, strErr);
-            return nErr == 0;
+            return Db.Query(strConn, strQuery, "clsPGFundAllocation", strMethod, "PG");
         }
 
         private static object Scalar(string strConn, string strQuery, string strMethod)
         {
-            int nErr = 0;
-            string strErr = "";
-            DataFetcher df = new DataFetcher(strConn);
-            object obj = df.ExecuteScalar(strQuery, ref nErr, ref strErr);
-            df.CloseConnection();
-            if (nErr != 0)
-                Log(strMethod, strErr);
-            return obj == null || obj is DBNull ? null : obj;
+            return Db.Scalar(strConn, strQuery, "clsPGFundAllocation", strMethod, "PG");
         }
 
         /// <summary>Sets the status of the withdrawal request strRefNo (payment gateway database).</summary>
         public bool UpdateFundWithdrawalStatus(string strPGWConn, string strUserId, string strRefNo, string strStatus, int nFlag)
         {
-            return Query(strPGWConn, "Exec stp_PGUpdateFundWithdrawalStatus " + Q(strUserId) + ", " + Q(strRefNo) + ", "
-                + Q(strStatus) + ", " + nFlag, "UpdateFundWithdrawalStatus");
+            return Query(strPGWConn, "Exec stp_PGUpdateFundWithdrawalStatus " + Db.Quote(strUserId) + ", " + Db.Quote(strRefNo) + ", "
+                + Db.Quote(strStatus) + ", " + nFlag, "UpdateFundWithdrawalStatus");
         }
 
         /// <summary>Sets the status of the withdrawal request strRefNo in the manager's database.</summary>
         public bool UpdateFundWithdrawalStatusInManager(string strOMConn, string strUserId, string strRefNo, string strStatus, int nFlag)
         {
-            return Query(strOMConn, "Exec stp_PGUpdateFundWithdrawalStatus " + Q(strUserId) + ", " + Q(strRefNo) + ", "
-                + Q(strStatus) + ", " + nFlag, "UpdateFundWithdrawalStatusInManager");
+            return Query(strOMConn, "Exec stp_PGUpdateFundWithdrawalStatus " + Db.Quote(strUserId) + ", " + Db.Quote(strRefNo) + ", "
+                + Db.Quote(strStatus) + ", " + nFlag, "UpdateFundWithdrawalStatusInManager");
         }
 
         /// <summary>The products to take a withdrawal's shortfall from, in order: nProductCode.</summary>
         public DataTable PGPrioritySettings(string strPGWConn, string strClientId, string strSendFromOdin, string strGroupId)
         {
-            int nErr = 0;
-            string strErr = "";
-            DataFetcher df = new DataFetcher(strPGWConn);
-            DataTable dt = df.ExecuteTable("Exec stp_PGGetPrioritySettings " + Q(strClientId) + ", " + Q(strSendFromOdin) + ", "
-                + Q(strGroupId), ref nErr, ref strErr);
-            df.CloseConnection();
-            if (nErr != 0)
-                Log("PGPrioritySettings", strErr);
-            return dt;
+            return Db.Table(strPGWConn, "Exec stp_PGGetPrioritySettings " + Db.Quote(strClientId) + ", " + Db.Quote(strSendFromOdin) + ", "
+                + Db.Quote(strGroupId), "clsPGFundAllocation", "PGPrioritySettings", "PG");
         }
 
         /// <summary>The client's balance in the product, in paise (manager's database).</summary>
         public double ProductBalance(string strOMConn, string strClientId, int nProductCode, string strGroupId)
         {
-            object obj = Scalar(strOMConn, "Exec stp_PGGetProductBalance " + Q(strClientId) + ", " + nProductCode + ", " + Q(strGroupId), "ProductBalance");
+            object obj = Scalar(strOMConn, "Exec stp_PGGetProductBalance " + Db.Quote(strClientId) + ", " + nProductCode + ", " + Db.Quote(strGroupId), "ProductBalance");
             return obj == null ? 0 : Convert.ToDouble(obj);
         }
 
@@ -206,18 +181,18 @@ namespace PGRMS
                 bool bAccepted = true;
                 if (nProduct == 7 || nProduct == 8)
                 {
-                    string strMove = "Exec stp_PGMoveFunds " + Convert.ToInt32(strFromProduct) + ", " + nProduct + ", " + Q(strClientId) + ", "
-                        + N(dPaise) + ", " + Q(strRefNo) + ", 'FA', " + Q(strClientId) + ", " + Q(strGroupId);
+                    string strMove = "Exec stp_PGMoveFunds " + Convert.ToInt32(strFromProduct) + ", " + nProduct + ", " + Db.Quote(strClientId) + ", "
+                        + N(dPaise) + ", " + Db.Quote(strRefNo) + ", 'FA', " + Db.Quote(strClientId) + ", " + Db.Quote(strGroupId);
                     bAccepted = Query(strPGWConn, strMove, "FundWithdrawal") && (!bOdinUser || Query(strOMConn, strMove, "FundWithdrawal"));
                 }
                 else
                 {
-                    object objDealer = Scalar(strWAConn, "Exec stp_GetManagerDealerID " + Q(strManagerId), "FundWithdrawal");
+                    object objDealer = Scalar(strWAConn, "Exec stp_GetManagerDealerID " + Db.Quote(strManagerId), "FundWithdrawal");
                     string strManagerDealerId = objDealer == null ? string.Empty : objDealer.ToString().Trim();
                     int nErr = 0;
                     string strErr = "";
                     DataFetcher df = new DataFetcher(GenericConfigManager.PG_CONN_STRING);
-                    DataTable dtPeriodicity = df.ExecuteTable("Exec stp_GetMappedPeriodicity " + nProduct + ", " + Q(strManagerVersion),
+                    DataTable dtPeriodicity = df.ExecuteTable("Exec stp_GetMappedPeriodicity " + nProduct + ", " + Db.Quote(strManagerVersion),
                         ref nErr, ref strErr);
                     df.CloseConnection();
                     if (nErr != 0 || dtPeriodicity.Rows.Count == 0)
@@ -242,8 +217,8 @@ namespace PGRMS
                     }
                 }
 
-                string strInsert = "Exec stp_PGInsertFundAllocationRequest " + nProduct + ", " + Q(strClientId) + ", " + N(dPaise) + ", "
-                    + Q(strRefNo) + ", 'FA', " + Q(strClientId) + ", " + Q(strGroupId) + ", " + nPeriodicity + ", " + (bAccepted ? 1 : 2);
+                string strInsert = "Exec stp_PGInsertFundAllocationRequest " + nProduct + ", " + Db.Quote(strClientId) + ", " + N(dPaise) + ", "
+                    + Db.Quote(strRefNo) + ", 'FA', " + Db.Quote(strClientId) + ", " + Db.Quote(strGroupId) + ", " + nPeriodicity + ", " + (bAccepted ? 1 : 2);
                 Query(strPGWConn, strInsert, "FundWithdrawal");
                 if (bOdinUser)
                     Query(strOMConn, strInsert, "FundWithdrawal");
@@ -259,7 +234,7 @@ namespace PGRMS
         /// <summary>"Y" when the allocation request strRefNo was accepted (as the payment gateway database records it), else "N".</summary>
         public string CheckResponse(string strRefNo, string strOMConn, string strPGWConn)
         {
-            object obj = Scalar(strPGWConn, "Exec stp_PGGetFundAllocationStatus " + Q(strRefNo), "CheckResponse");
+            object obj = Scalar(strPGWConn, "Exec stp_PGGetFundAllocationStatus " + Db.Quote(strRefNo), "CheckResponse");
             return obj != null && obj.ToString().Trim() == "1" ? "Y" : "N";
         }
     }

@@ -86,14 +86,7 @@ namespace FT.TradingBL
     {
         private static DataTable Table(string strConn, string strQuery, string strMethod)
         {
-            int nErr = 0;
-            string strErr = "";
-            DataFetcher df = new DataFetcher(strConn);
-            DataTable dt = df.ExecuteTable(strQuery, ref nErr, ref strErr);
-            df.CloseConnection();
-            if (nErr != 0)
-                FT.LogWriter.WriteLog("Reports", strMethod, strErr, "PG");
-            return dt;
+            return Db.Table(strConn, strQuery, "Reports", strMethod, "PG");
         }
 
         private static string Args(params string[] values)

@@ -1,5 +1,4 @@
 using System;
-using GenericDBManipulation;
 using FT.GenericBL;
 
 namespace FT.iNetNet
@@ -8,26 +7,14 @@ namespace FT.iNetNet
     {
         private static object Scalar(string strConn, string strQuery, string strMethod)
         {
-            int nErr = 0;
-            string strErr = "";
-            DataFetcher df = new DataFetcher(strConn);
-            object obj = df.ExecuteScalar(strQuery, ref nErr, ref strErr);
-            df.CloseConnection();
-            if (nErr != 0)
-                FT.LogWriter.WriteLog("CommonMethods", strMethod, strErr, "GEN");
-            return obj == null || obj is DBNull ? null : obj;
-        }
-
-        private static string Quote(string strValue)
-        {
-            return "'" + (strValue ?? "").Replace("'", "''") + "'";
+            return Db.Scalar(strConn, strQuery, "CommonMethods", strMethod, "GEN");
         }
 
         /// <summary>The periodicity that combines all exchanges for the user's manager version (0 if none).</summary>
         public static long GetAllExchangeCombinedPeriodicity(string strUserId, string strManagerVersion)
         {
             object obj = Scalar(GenericConfigManager.PG_CONN_STRING,
-                "Exec stp_GetAllExchangeCombinedPeriodicity " + Quote(strUserId) + ", " + Quote(strManagerVersion), "GetAllExchangeCombinedPeriodicity");
+                "Exec stp_GetAllExchangeCombinedPeriodicity " + Db.Quote(strUserId) + ", " + Db.Quote(strManagerVersion), "GetAllExchangeCombinedPeriodicity");
             return obj == null ? 0 : Convert.ToInt64(obj);
         }
 
@@ -35,14 +22,14 @@ namespace FT.iNetNet
         public static string GetSessionId(string strDealerId, string strGroupId)
         {
             object obj = Scalar(GenericConfigManager.WEBADMIN_CONN_STRING,
-                "Exec stp_GetSessionId " + Quote(strDealerId) + ", " + Quote(strGroupId), "GetSessionId");
+                "Exec stp_GetSessionId " + Db.Quote(strDealerId) + ", " + Db.Quote(strGroupId), "GetSessionId");
             return obj == null ? string.Empty : obj.ToString();
         }
 
         /// <summary>The product's name; strDefault when the product is unknown.</summary>
         public static string GetProductName(string strProductId, string strDefault)
         {
-            object obj = Scalar(GenericConfigManager.PG_CONN_STRING, "Exec stp_GetProductName " + Quote(strProductId), "GetProductName");
+            object obj = Scalar(GenericConfigManager.PG_CONN_STRING, "Exec stp_GetProductName " + Db.Quote(strProductId), "GetProductName");
             return obj == null ? strDefault : obj.ToString();
         }
     }
