@@ -15,7 +15,7 @@ export SITE_URL=${SITE_URL:-http://127.0.0.1:$SITE_PORT}
 
 install() {
     apt-get update
-    DEBIAN_FRONTEND=noninteractive apt-get install -y mono-devel mono-fastcgi-server4 nginx postgresql curl
+    DEBIAN_FRONTEND=noninteractive apt-get install -y mono-devel mono-fastcgi-server4 nginx postgresql curl libjs-jquery
 }
 
 build() {

@@ -51,6 +51,9 @@ public partial class tablet_fundallocationtablet_aspx
         updProduct = panel;
         panel.ContentTemplate = new CompiledTemplateBuilder(BuildProductPanelContent);
         panel.ID = "updProduct";
+        // Allocate / Withdraw also switch the disclaimer below the panel: full post-backs.
+        panel.Triggers.Add(new PostBackTrigger { ControlID = "RadioButton1" });
+        panel.Triggers.Add(new PostBackTrigger { ControlID = "RadioButton2" });
         return panel;
     }
 
@@ -260,6 +263,7 @@ public partial class tablet_fundallocationtablet_aspx
         divpopupSecondLevelAuth = div;
         div.ID = "divpopupSecondLevelAuth";
         div.Attributes["class"] = "popupSecondLevelAuth";
+        div.Attributes["style"] = "display: none";
         IParserAccessor parser = div;
         parser.AddParsedSubObject(__BuildControlLabel1());
         parser.AddParsedSubObject(__BuildControldivDisplayCipher());

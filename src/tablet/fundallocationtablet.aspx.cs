@@ -133,6 +133,7 @@ namespace ASP
             menu.ApplyStyleSheetSkin(this);
             menu.ID = "mnuProdPeriod";
             menu.Orientation = Orientation.Horizontal;
+            menu.RenderingMode = MenuRenderingMode.Table;
 
             MenuItem productItem = new MenuItem();
             productItem.Text = "\u00A0Product Wise\u00A0\u00A0";

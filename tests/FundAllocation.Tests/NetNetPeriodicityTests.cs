@@ -15,7 +15,7 @@ namespace FundAllocation.Tests
     // The exchange-wise (periodicity) tab of /tablet/fundallocationtablet.aspx, as the non-ODIN client WEB01.
     public class NetNetPeriodicityTests
     {
-        private const string ExchangeTab = "class=\"level1 selected\" href=\"javascript:__doPostBack(&#39;mnuProdPeriod&#39;,&#39;1&#39;)\">Exchange Wise";
+        private const string ExchangeTab = "href=\"javascript:__doPostBack(&#39;mnuProdPeriod&#39;,&#39;1&#39;)\" class=\"mnuProdPeriod_1 TbMnuBGS mnuProdPeriod_3 TbMnuBG mnuProdPeriod_5\" id=\"mnuProdPeriod_1l\">Exchange Wise";
         private const string Success = "Request for Allocating Funds has been successfully sent, click on Refresh to view updated Funds View";
 
         // Signed in, Allocate chosen, the Exchange Wise menu item clicked.

@@ -125,6 +125,32 @@ namespace FundAllocation.Tests
             Assert.Null(El(site, "dvWithdrawFund"));
         }
 
+        // What the browser gets: utf-8, the scripts the page loads, each function that a handler on its
+        // withdraw, allocate and exchange-wise views calls (the popup's own aside: nothing opens it, so it is hidden),
+        // and no client menu object that Mono's script resources lack.
+        [Fact]
+        public void OpenServesTheClientScriptThatItsHandlersCall()
+        {
+            var site = Open();
+            Assert.Equal("utf-8", site.Response.Content.Headers.ContentType.CharSet);
+            Assert.Contains("id=\"divpopupSecondLevelAuth\" class=\"popupSecondLevelAuth\" style=\"display: none\"", site.Html);
+            string html = site.Html + site.Post("radAllocateWithdraw$0", "radAllocateWithdraw", "Allocate Funds")
+                + site.Post("mnuProdPeriod", "__EVENTARGUMENT", "1");
+            Assert.DoesNotContain("new Sys.WebForms.Menu", html);
+            string scripts = "";
+            var script = new Site();
+            foreach (Match m in Regex.Matches(site.Html, "<script [^>]*src=\"([^\"]*)\""))
+            {
+                scripts += script.Get(new Uri(new Uri(Site.Url + Page), WebUtility.HtmlDecode(m.Groups[1].Value)).PathAndQuery);
+                Assert.Equal(200, (int)script.Response.StatusCode);
+            }
+            var called = Regex.Matches(html, "on(?:click|change|keypress)=\"javascript:(?:return )?(\\w+)\\(").Select(m => m.Groups[1].Value)
+                .Except(new[] { "AuthenticateOtp", "GenerateCipher", "OpenCipherTnC" }).Distinct().ToList();
+            Assert.Equal(9, called.Count);
+            foreach (string function in called)
+                Assert.Contains("function " + function + "(", scripts);
+        }
+
         [Fact]
         public void OpenWithAKeyReplacedByALaterSignInShowsInvalidKey()
         {
