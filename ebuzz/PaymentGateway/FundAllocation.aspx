@@ -28,7 +28,7 @@
             Product Type <asp:DropDownList ID="ddlProductType" runat="server" />
             <asp:Button ID="btnView" runat="server" Text="View" OnClick="btnView_Click" />
             <eb:dsProduct ID="dsProduct1" runat="server" />
-        </ContentTemplate></asp:UpdatePanel>
+        </ContentTemplate><Triggers><asp:PostBackTrigger ControlID="btnView" /></Triggers></asp:UpdatePanel>
         <asp:MultiView ID="uvErrMessPaymenetReport" runat="server">
             <asp:View ID="vwNoReportMessage" runat="server" />
             <asp:View ID="vwReportMessage" runat="server"><asp:Label ID="lblMessagePaymenetReport" runat="server" CssClass="error" /></asp:View>
@@ -151,7 +151,7 @@
                 <asp:HiddenField ID="btnSubmittedPaymentGateway" runat="server" />
             </asp:View>
             </asp:MultiView>
-        </ContentTemplate></asp:UpdatePanel>
+        </ContentTemplate><Triggers><asp:PostBackTrigger ControlID="btnSubmitPeriod" /></Triggers></asp:UpdatePanel>
         <asp:HiddenField ID="SplitPageIndex" runat="server" />
     </asp:Panel>
     </asp:View>

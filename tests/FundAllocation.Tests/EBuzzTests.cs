@@ -51,6 +51,8 @@ namespace FundAllocation.Tests
         public void ViewFiltersByProductTypeAndRefusesAnUnmappedType()
         {
             var site = SignIn("E2001");
+            // the grids and the message lie outside View's panel: View posts the whole page
+            Assert.Matches(@"_updateControls\(\[[^\]]*\], \[\], \[[^\]]*'ctl00\$cphMain\$btnView'", site.Html);
             site.Post("", Fields("ddlProductType", "1", "btnView", "View"));
             Assert.Contains("NSE Cash", site.Html);
             Assert.DoesNotContain("MCX Futures", site.Html);
@@ -85,6 +87,8 @@ namespace FundAllocation.Tests
         public void PeriodicityAllocationWaitsForFinanceHOUnlessFinanceHOMovesIt()
         {
             var site = SignIn("E2001");
+            // the grid lies outside Submit's panel: Submit posts the whole page
+            Assert.Matches(@"_updateControls\(\[[^\]]*\], \[\], \[[^\]]*'ctl00\$cphMain\$btnSubmitPeriod'", site.Html);
             site.Post(P + "ddlMoveToPeriod", Fields("ddlMoveToPeriod", "2"));
             Assert.Contains("lblToBalancePeriod\">5000.00", site.Html);
             site.Post("", Fields("ddlMoveFromPeriod", "1", "ddlMoveToPeriod", "2", "txtPeriodAmount", "2500", "btnSubmitPeriod", "Submit"));

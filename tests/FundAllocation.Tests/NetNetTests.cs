@@ -166,6 +166,8 @@ namespace FundAllocation.Tests
         public void ChoosingAllocateOrWithdrawSwitchesListDisclaimerAndDowntimeNotice()
         {
             var site = OpenAllocate();
+            // the disclaimers lie outside the page's panel: the visible radios post the whole page
+            Assert.Contains("_updateControls(['tupdProduct'], [], ['RadioButton1','RadioButton2'], 90);", site.Html);
             Assert.Equal("0=Select|1=Equity|2=Derivatives|7=IPO|8=Mutual Fund", El(site, "ddlMoveFrom"));
             Assert.Equal("0=Select", El(site, "ddlMoveTo"));
             Assert.StartsWith("Funds allocated to a product", El(site, "CustArea11Alloc"));
