@@ -313,6 +313,7 @@ public partial class PaymentGateway_FundAllocation : TabletBase
             {
                 BindData(DsData);
                 uvErrMessPaymenetReport.ActiveViewIndex = 0;
+                uvPaymentReport.ActiveViewIndex = 1;
             }
         }
         catch (Exception ex)

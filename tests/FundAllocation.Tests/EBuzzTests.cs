@@ -58,6 +58,9 @@ namespace FundAllocation.Tests
             Assert.DoesNotContain("MCX Futures", site.Html);
             site.Post("", Fields("ddlProductType", "2", "btnView", "View"));
             Assert.Contains("Product type Commodity is not mapped to you.", site.Html);
+            site.Post("", Fields("ddlProductType", "0", "btnView", "View"));
+            Assert.Contains("MCX Futures", site.Html);
+            Assert.DoesNotContain("is not mapped to you", site.Html);
         }
 
         [Fact]
