@@ -171,6 +171,7 @@ public partial class PaymentGateway_FundAllocation : FT.PaymentGateway.BasePage
                     DataRow dr = (DataRow)e.Current;
                     dtProductBalance.Rows.Add(dr.ItemArray);
                 }
+                dtFilteredProductBalance = dtProductBalance;
             }
             if (dtFilteredProductBalance != null)
             {

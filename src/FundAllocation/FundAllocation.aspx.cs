@@ -33,7 +33,7 @@ public partial class PaymentGateway_FundAllocation : BasePage
             double WdBalanceamt = Convert.ToDouble(lblWDBalance.Text);
             double balanceamt = Convert.ToDouble(txtWDAmount.Text);
 
-            if (balanceamt == 0)
+            if (balanceamt <= 0)
             {
                 lblMessage.Style.Add("color", "red");
                 lblMessage.Text = "Please enter Amount greater than 0";
@@ -117,6 +117,7 @@ public partial class PaymentGateway_FundAllocation : BasePage
             PGCommand.Connection = PGConn;
             PGCommand.CommandTimeout = 0;
             PGCommand.Transaction = PGtrans;
+            bool blnCommitted = false;
             try
             {
                 int iReturn = 0;
@@ -275,7 +276,7 @@ public partial class PaymentGateway_FundAllocation : BasePage
 
                             if (ConfigManager.DISALLOW_WITHDRAWAL_FROM_ODIN == null || ConfigManager.DISALLOW_WITHDRAWAL_FROM_ODIN == "OFF")
                             {
-                                blnResult = OMSFundAllocation.SendDataToOMS(objUser.ManagerVersion);
+                                blnResult = OMSFundAllocation.SendDataToOMS(objUser.ManagerVersion) && (iReturn == 0 || blnResult);
                             }
                             else
                             {
@@ -359,6 +360,7 @@ public partial class PaymentGateway_FundAllocation : BasePage
                     PGtrans.Commit();
                     blnResult = true;
                 }
+                blnCommitted = true;
 
                 if (blnResult)
                 {
@@ -468,13 +470,17 @@ public partial class PaymentGateway_FundAllocation : BasePage
             }
             catch (Exception ex)
             {
-                if (objUser.OdinUser)
+                // after the commits the withdrawal stands, and the message already says how it went
+                if (!blnCommitted)
                 {
-                    OMtrans.Rollback();
+                    if (objUser.OdinUser)
+                    {
+                        OMtrans.Rollback();
+                    }
+                    PGtrans.Rollback();
+                    lblMessage.Style.Add("color", "red");
+                    lblMessage.Text = "Error occurred, while Withdrawing Funds";
                 }
-                PGtrans.Rollback();
-                lblMessage.Style.Add("color", "red");
-                lblMessage.Text = "Error occurred, while Withdrawing Funds";
 
                 LogWriter.WriteLog("FundAllocation.aspx", "btnWDSubmit_Click", ex.ToString(), "PG");
             }

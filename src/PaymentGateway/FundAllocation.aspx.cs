@@ -265,7 +265,8 @@ public partial class PaymentGateway_FundAllocation : FT.PaymentGateway.BasePage
                 objUser = SessionManager.GetLoggedinUser;
 
             string request = "N";
-            if (CheckForIntegratedManager(objUser))
+            bool blnIntegrated = CheckForIntegratedManager(objUser);
+            if (blnIntegrated)
             {
                 int iMarketSegmentId = 2;
                 int nMarketSegmentId = 0;
@@ -282,8 +283,9 @@ public partial class PaymentGateway_FundAllocation : FT.PaymentGateway.BasePage
                 request = Reports.GenerateRMSQSReqForMarginReport(objUser.UserInfo.OMConString, hUserId.Value.Trim(), hGroupId.Value.Trim(), hDealerCode.Value.Trim(), hGroupCode.Value.Trim(), objUser.UserInfo.RMSMsmqpath, objUser.ManagerVersion, iMarketSegmentId, 7, nMarketSegmentId, 0);
             }
             int messageTypeForFundAlloc = 7;
-            request = Reports.GenerateRMSQSRequest(objUser.UserInfo.OMConString, hUserId.Value.Trim(), hGroupId.Value.Trim(), hDealerCode.Value.Trim(),
-                hGroupCode.Value.Trim(), messageTypeForFundAlloc, objUser.UserInfo.RMSMsmqpath, objUser.ManagerVersion);
+            if (!blnIntegrated)
+                request = Reports.GenerateRMSQSRequest(objUser.UserInfo.OMConString, hUserId.Value.Trim(), hGroupId.Value.Trim(), hDealerCode.Value.Trim(),
+                    hGroupCode.Value.Trim(), messageTypeForFundAlloc, objUser.UserInfo.RMSMsmqpath, objUser.ManagerVersion);
 
             if (bCreateFundAllocTable)
             {
@@ -433,7 +435,7 @@ public partial class PaymentGateway_FundAllocation : FT.PaymentGateway.BasePage
                         ((WebControl)lblMessage).Style.Add("color", "red");
                         lblMessage.Text = "Error updating IPO Balance";
                     }
-                    else
+                    else if (lblMessage.Text == "")
                     {
                         lblMessage.Text = "";
                         EnableDisableControls('E');
@@ -621,7 +623,7 @@ public partial class PaymentGateway_FundAllocation : FT.PaymentGateway.BasePage
                 DataFetcher objTradingQryOdin = new DataFetcher(objUser.UserInfo.OMConString);
                 objTradingQryOdin.ExecuteQuery(strSqlUpdTradingBalance, ref iErrorNo, ref strErrorMsg);
                 objTradingQryOdin.CloseConnection();
-                if (iErrorNo == 0)
+                if (iErrorNo == 0 && blnUpdateTradingBal)
                 {
                     blnUpdateTradingBal = true;
                 }

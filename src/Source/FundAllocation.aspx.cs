@@ -88,8 +88,8 @@ public partial class PaymentGateway_FundAllocation : BasePage, IRequiresSessionS
                 lblMessage.Text = "";
                 ddlMoveFrom.Focus();
                 CreateProductBalanceTable(1);
-                mnuProdPeriod.Items[1].Selectable = true;
-                mnuProdPeriod.Items[1].Enabled = true;
+                mnuProdPeriod.FindItem("1").Selectable = true;
+                mnuProdPeriod.FindItem("1").Enabled = true;
                 tblPeriodicity.Style.Add("display", "");
             }
             catch (Exception Ex)
@@ -129,8 +129,8 @@ public partial class PaymentGateway_FundAllocation : BasePage, IRequiresSessionS
                 txtWDAmount.Text = "";
                 ddlWDFrom.Focus();
                 CreateProductBalanceTable(2);
-                mnuProdPeriod.Items[1].Selectable = false;
-                mnuProdPeriod.Items[1].Enabled = false;
+                mnuProdPeriod.FindItem("1").Selectable = false;
+                mnuProdPeriod.FindItem("1").Enabled = false;
                 tblPeriodicity.Style.Add("display", "none");
 
                 DataTable dtPGDownTime = new DataTable();

@@ -152,13 +152,13 @@ namespace FundAllocation.Tests
         }
 
         [Fact]
-        public void OpenWithAKeyReplacedByALaterSignInShowsInvalidKey()
+        public void OpenWithAKeyReplacedByALaterSignInSendsToErrorPage()
         {
             var first = new Site();
             first.Get("/signin.aspx?client=WEB01");
             Open("WEB01");
             first.Follow();
-            Assert.Equal("Invalid Key passed", El(first, "lblText"));
+            Assert.Equal("/tablet/Error.aspx", first.Response.Headers.Location.ToString());
             Assert.Contains("GetDealerCodeDetails :: Key is not passed", Log());
         }
 
@@ -182,23 +182,25 @@ namespace FundAllocation.Tests
             Assert.Null(El(site, "lblPGDOWNMsg"));
         }
 
-        // Changes the site's settings (web.config: down time all day, 10 % reserve block), then puts them back.
+        // Changes the site's settings (web.config: down time all day, 10 % reserve block; then the product tab off),
+        // then puts them back.
         [Fact]
-        public void DowntimeAndReserveBlockFollowTheSettings()
+        public void DowntimeReserveBlockAndProductTabFollowTheSettings()
         {
             string config = Path.Combine(Site.Root(), "web", "web.config"), text = File.ReadAllText(config);
-            Func<Site> openWhenLoaded = () =>
+            Func<Func<Site, bool>, Site> openWhenLoaded = loaded =>
             {
                 for (int i = 0; ; i++)
-                    try { Thread.Sleep(i == 0 ? 3000 : 1000); var s = Open(); if (i > 60 || (El(s, "lblPGDOWNMsg") != null) == (File.ReadAllText(config) != text)) return s; }
+                    try { Thread.Sleep(i == 0 ? 3000 : 1000); var s = Open(); if (i > 60 || loaded(s)) return s; }
                     catch (Exception) when (i < 60) { }
             };
+            Func<Site, bool> restored = s => El(s, "lblPGDOWNMsg") == null && Hidden(s, "hidProduct") == "ON";
             try
             {
                 File.WriteAllText(config, text.Replace("\"PG_DOWNTIME_FROM\" value=\"\"", "\"PG_DOWNTIME_FROM\" value=\"00:00\"")
                     .Replace("\"PG_DOWNTIME_TO\" value=\"\"", "\"PG_DOWNTIME_TO\" value=\"23:59:59\"")
                     .Replace("PERCENTAGE\" value=\"0\"", "PERCENTAGE\" value=\"10\""));
-                var site = openWhenLoaded();
+                var site = openWhenLoaded(s => El(s, "lblPGDOWNMsg") != null);
                 Assert.Equal("Fund withdrawal is not available at this time. Please try later.", El(site, "lblPGDOWNMsg"));
                 Assert.Contains("id=\"btnWDSubmit\" type=\"button\" class=\"btn1\" value=\"Submit\" onclick=\"javascript:return WithdrawSubmit();\" disabled=\"disabled\"", site.Html);
                 decimal equity = Grid(site)["Equity"], ipo = Grid(site)["IPO"];
@@ -209,16 +211,21 @@ namespace FundAllocation.Tests
                 Assert.Equal(equity, Amount(El(site, "lblFromBalance")));
                 Assert.Equal(ipo, Amount(El(site, "lblToBalance")));
                 File.WriteAllText(config, text);
-                var after = openWhenLoaded();
+                var after = openWhenLoaded(restored);
                 Assert.Equal(Math.Round(Grid(after)["Equity"] * 0.9m, 2, MidpointRounding.AwayFromZero), equity);
                 Assert.Equal(Grid(after)["IPO"], ipo);
+
+                File.WriteAllText(config, text.Replace("PRODUCT_FLAG\" value=\"ON\"", "PRODUCT_FLAG\" value=\"OFF\""));
+                site = openWhenLoaded(s => Hidden(s, "hidProduct") == "OFF");
+                Assert.Single(Regex.Matches(site.Html, "id=\"mnuProdPeriod_\\dl\""));
+                Assert.Contains(">Exchange Wise</a>", site.Html);
             }
             finally
             {
                 if (File.ReadAllText(config) != text)
                 {
                     File.WriteAllText(config, text);
-                    openWhenLoaded();
+                    openWhenLoaded(restored);
                 }
             }
         }
@@ -248,6 +255,7 @@ namespace FundAllocation.Tests
         public void ClientWithoutIpoHasNoIpoToMoveOrWithdraw()
         {
             var site = Open("ODIN02");
+            Assert.Equal(new[] { "Equity", "Derivatives", "Mutual Fund" }, Grid(site).Keys);
             Assert.Equal("0=Select|*1=Equity|2=Derivatives|8=Mutual Fund", El(site, "ddlWDFrom"));
             site.Post("radAllocateWithdraw$0", "radAllocateWithdraw", "Allocate Funds");
             Assert.Equal("0=Select|1=Equity|2=Derivatives|8=Mutual Fund", El(site, "ddlMoveFrom"));
@@ -278,6 +286,7 @@ namespace FundAllocation.Tests
 
         [Theory]
         [InlineData("0", "Please enter Amount greater than 0")]
+        [InlineData("-100", "Please enter Amount greater than 0")]
         [InlineData("99999999", "Amount cannot be more than the available balance of the Move From product")]
         public void AllocateRefusesAnAmountOfZeroOrAboveTheBalance(string amount, string message)
         {
@@ -385,6 +394,7 @@ namespace FundAllocation.Tests
 
         [Theory]
         [InlineData("1", "0", "Please enter Amount greater than 0")]
+        [InlineData("1", "-100", "Please enter Amount greater than 0")]
         [InlineData("1", "99999999", "Withdrawal amount cannot be more than the available balance")]
         [InlineData("2", "1", "Fund withdrawal from this product is not allowed after the cut-off time 00:00")]
         public void WithdrawRefusesZeroAboveTheBalanceOrAfterTheCutOff(string product, string amount, string message)

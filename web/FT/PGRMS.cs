@@ -165,7 +165,8 @@ namespace PGRMS
         /// <summary>
         /// Moves dAmount rupees (negative: out of the product) within the product strToProduct (the callers pass
         /// strFromProduct = strToProduct): a product the gateway keeps (7, 8) through stp_PGMoveFunds, the others
-        /// through the manager, sent for each periodicity mapped to the product. Records the allocation request
+        /// through the manager, sent for each periodicity mapped to the product (a refusal sends the opposite amount
+        /// to the periodicities accepted before it). Records the allocation request
         /// (payment gateway database, and the manager's for an ODIN user) with status 1 accepted / 2 refused.
         /// "Y" accepted, "N" not.
         /// </summary>
@@ -209,11 +210,20 @@ namespace PGRMS
                     ManagerId = strManagerId;
                     DealerCode = "";
                     ErrMessage = "";
-                    for (int i = 0; i < dtPeriodicity.Rows.Count && bAccepted; i++)
+                    int nSent = 0;
+                    for (; nSent < dtPeriodicity.Rows.Count && bAccepted; nSent++)
                     {
-                        GWRmsNo = strManagerDealerId + "_" + strRefNo + "_" + i;
-                        Periodicity = Convert.ToInt64(dtPeriodicity.Rows[i]["nPGPeriodicityId"]);
+                        GWRmsNo = strManagerDealerId + "_" + strRefNo + "_" + nSent;
+                        Periodicity = Convert.ToInt64(dtPeriodicity.Rows[nSent]["nPGPeriodicityId"]);
                         bAccepted = SendDataToOMS(strManagerVersion);
+                    }
+                    // a refused transfer undoes those that the manager accepted before it
+                    Amount = -dPaise;
+                    for (int i = 0; !bAccepted && i < nSent - 1; i++)
+                    {
+                        GWRmsNo = strManagerDealerId + "_" + strRefNo + "_" + i + "_R";
+                        Periodicity = Convert.ToInt64(dtPeriodicity.Rows[i]["nPGPeriodicityId"]);
+                        SendDataToOMS(strManagerVersion);
                     }
                 }
 

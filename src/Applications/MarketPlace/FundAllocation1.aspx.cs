@@ -192,14 +192,14 @@ public partial class PaymentGateway_FundAllocation : BasePage, System.Web.Sessio
                 // If flag is turned off to show periodicity in Allocation then hide this respective tab.
                 if (hidPeriodicity.Value.Trim() == "OFF")
                 {
-                    mnuProdPeriod.Items.Remove(mnuProdPeriod.Items[1]);
+                    mnuProdPeriod.Items.Remove(mnuProdPeriod.FindItem("1"));
                     tblPeriodicity.Style.Add("display", "none");
                    
                 }
                 else
                 {
                     // 14022020 Added to show EQ as Exchange Wise
-                    mnuProdPeriod.Items[1].Text = ConfigManager.EXCHANGE_CAPTION + " Wise";
+                    mnuProdPeriod.FindItem("1").Text = ConfigManager.EXCHANGE_CAPTION + " Wise";
                 }
 
                 if (Request.QueryString["Index"] != null)
@@ -725,7 +725,7 @@ public partial class PaymentGateway_FundAllocation : BasePage, System.Web.Sessio
                 strErrorMsg = string.Empty;
             }
 
-            if (strDealerID.Length > 0)
+            if (strErrorMsg.Length > 0 && strDealerID.Length > 0)
             {
                 strErrorMsg = "Success";
             }

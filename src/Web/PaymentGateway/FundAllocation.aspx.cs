@@ -81,7 +81,7 @@ public partial class PaymentGateway_FundAllocation : FT.PaymentGateway.BasePage
     /// </summary>
     /// <param name="strSelectedPeriodicity"></param>
     /// <returns>datatable of periodicity</returns>
-    static System.Data.DataTable dtPeriodicities = new System.Data.DataTable();
+    System.Data.DataTable dtPeriodicities = new System.Data.DataTable();
     private DataTable GetPeriodicities(string strSelectedPeriodicity)
     {
         DataTable dtReturnPeriondicity = new DataTable();

@@ -32,7 +32,7 @@ public partial class PaymentGateway_FundAllocation : FT.PaymentGateway.BasePage
             double dAllocAmount = Convert.ToDouble(txtAllocAmount.Text);
             int iErrValue = 0;
             string strErrMessage = "";
-            if (dAllocAmount == 0)
+            if (dAllocAmount <= 0)
             {
                 lblMessage.Style.Add("color", "red");
                 lblMessage.Text = "Please enter Amount greater than 0";
@@ -189,7 +189,7 @@ public partial class PaymentGateway_FundAllocation : FT.PaymentGateway.BasePage
                             }
                             if (ddlMoveFrom.SelectedValue != "7" && ddlMoveFrom.SelectedValue != "8")
                             {
-                                OMSStatus = OMSFundAllocation.SendDataToOMS(objUser.ManagerVersion);
+                                OMSStatus = OMSFundAllocation.SendDataToOMS(objUser.ManagerVersion) && (i == 0 || OMSStatus);
                             }
                             else
                             {
@@ -226,7 +226,7 @@ public partial class PaymentGateway_FundAllocation : FT.PaymentGateway.BasePage
                                 LogWriter.WriteLog("FundAllocation.aspx", "Fund Allocation Message for Periodicity", strHLog, "PG");
                                 if (ddlMoveTo.SelectedValue != "7" && ddlMoveTo.SelectedValue != "8")
                                 {
-                                    OMSStatus = OMSFundAllocation.SendDataToOMS(objUser.ManagerVersion);
+                                    OMSStatus = OMSFundAllocation.SendDataToOMS(objUser.ManagerVersion) && OMSStatus;
                                 }
                                 else
                                 {
