@@ -66,13 +66,12 @@ public partial class PaymentGateway_FundAllocation : BasePage, IRequiresSessionS
 
                 if (this.FindControl("CustArea11Alloc") != null)
                 {
-                    DataTable dt = new DataTable();
-                    dt = FT.GenericBL.GenericMethods.GetDisclaimerDetails("FundAllocation");
+                    DataTable dt = FT.GenericBL.GenericMethods.GetDisclaimerDetails("FundAllocation");
                     if (dt.Rows.Count >= 1)
                     {
                         string strText = dt.Rows[0][1].ToString();
                         CustArea11 = ((HtmlGenericControl)this.FindControl("CustArea11Alloc"));
-                        CustArea11.InnerHtml = strText.ToString();
+                        CustArea11.InnerHtml = strText;
                         CustArea11.Visible = true;
                     }
                 }
@@ -115,13 +114,12 @@ public partial class PaymentGateway_FundAllocation : BasePage, IRequiresSessionS
 
                 if (this.FindControl("CustArea12Withdrawal") != null)
                 {
-                    DataTable dt = new DataTable();
-                    dt = FT.GenericBL.GenericMethods.GetDisclaimerDetails("FundWithdrawal");
+                    DataTable dt = FT.GenericBL.GenericMethods.GetDisclaimerDetails("FundWithdrawal");
                     if (dt.Rows.Count >= 1)
                     {
                         string strText = dt.Rows[0][1].ToString();
                         CustArea12 = ((HtmlGenericControl)this.FindControl("CustArea12Withdrawal"));
-                        CustArea12.InnerHtml = strText.ToString();
+                        CustArea12.InnerHtml = strText;
                         CustArea12.Visible = true;
                     }
                 }
@@ -133,8 +131,7 @@ public partial class PaymentGateway_FundAllocation : BasePage, IRequiresSessionS
                 mnuProdPeriod.FindItem("1").Enabled = false;
                 tblPeriodicity.Style.Add("display", "none");
 
-                DataTable dtPGDownTime = new DataTable();
-                dtPGDownTime = PGCommonMethods.GetPGDownTime();
+                DataTable dtPGDownTime = PGCommonMethods.GetPGDownTime();
                 if (dtPGDownTime.Rows.Count > 0)
                 {
                     if (Convert.ToString(dtPGDownTime.Rows[0]["IsDownTime"]).ToLower() == "true")
@@ -177,13 +174,12 @@ public partial class PaymentGateway_FundAllocation : BasePage, IRequiresSessionS
 
             if (this.FindControl("CustArea11Alloc") != null)
             {
-                DataTable dt = new DataTable();
-                dt = FT.GenericBL.GenericMethods.GetDisclaimerDetails("FundAllocation");
+                DataTable dt = FT.GenericBL.GenericMethods.GetDisclaimerDetails("FundAllocation");
                 if (dt.Rows.Count >= 1)
                 {
                     string strText = dt.Rows[0][1].ToString();
                     CustArea11 = ((HtmlGenericControl)this.FindControl("CustArea11Alloc"));
-                    CustArea11.InnerHtml = strText.ToString();
+                    CustArea11.InnerHtml = strText;
                     CustArea11.Visible = true;
                 }
             }
@@ -224,12 +220,12 @@ public partial class PaymentGateway_FundAllocation : BasePage, IRequiresSessionS
 
             DataFetcher _objDataFetcher = new DataFetcher(objUser.UserInfo.PGWDBConString);
             DataTable dtTemp = new DataTable();
-            string markup = "";
+            string strQuery = "";
             int intErrorNo = 0;
             string strErrorDesc = "";
             string strPeriodicity = "A";
-            markup = "Exec stp_GetFromProductMaster '" + strPeriodicity + "' ";
-            dtTemp = _objDataFetcher.ExecuteTable(markup, ref intErrorNo, ref strErrorDesc, 0);
+            strQuery = "Exec stp_GetFromProductMaster '" + strPeriodicity + "' ";
+            dtTemp = _objDataFetcher.ExecuteTable(strQuery, ref intErrorNo, ref strErrorDesc, 0);
             _objDataFetcher.CloseConnection();
 
             if (objUser.ProductsAllowed.Count > 0)
@@ -408,8 +404,8 @@ public partial class PaymentGateway_FundAllocation : BasePage, IRequiresSessionS
     private GenericResponse TradingReserveBlockBalance(double TradingAvaliableFund)
     {
         GenericResponse _objGenericResponse = new GenericResponse();
-        string TradingPercent = ConfigManager.RESERVE_BLOCK_FROM_ALLOCATION_FUND_SETTINGS_PERCENTAGE.ToString().Trim();
-        string TradingFixedAmt = ConfigManager.RESERVE_BLOCK_FROM_ALLOCATION_FUND_SETTINGS_ABSOLUTE.ToString().Trim();
+        string TradingPercent = ConfigManager.RESERVE_BLOCK_FROM_ALLOCATION_FUND_SETTINGS_PERCENTAGE.Trim();
+        string TradingFixedAmt = ConfigManager.RESERVE_BLOCK_FROM_ALLOCATION_FUND_SETTINGS_ABSOLUTE.Trim();
 
         double TradingBalPercentRecd = 0;
         int TradingBalAmtRecd = 0;
@@ -465,7 +461,7 @@ public partial class PaymentGateway_FundAllocation : BasePage, IRequiresSessionS
                 }
                 ddlMoveTo.Items.Clear();
 
-                string markup = "";
+                string strQuery = "";
                 int intErrorNo = 0;
                 string strErrorDesc = "";
                 if (objUser == null)
@@ -473,9 +469,8 @@ public partial class PaymentGateway_FundAllocation : BasePage, IRequiresSessionS
                     objUser = FT.SessionManager.GetLoggedinUser;
                 }
                 DataFetcher _objDataFetcher = new DataFetcher(objUser.UserInfo.PGWDBConString);
-                markup = "Exec stp_GetMoveToProductMaster " + Convert.ToInt32(ddlMoveFrom.SelectedValue.Trim()) + ",A";
-                DataTable dtTemp = new DataTable();
-                dtTemp = _objDataFetcher.ExecuteTable(markup, ref intErrorNo, ref strErrorDesc, 0);
+                strQuery = "Exec stp_GetMoveToProductMaster " + Convert.ToInt32(ddlMoveFrom.SelectedValue.Trim()) + ",A";
+                DataTable dtTemp = _objDataFetcher.ExecuteTable(strQuery, ref intErrorNo, ref strErrorDesc, 0);
                 _objDataFetcher.CloseConnection();
 
                 if (intErrorNo == 0)

@@ -71,7 +71,7 @@ public partial class PaymentGateway_FundAllocation : BasePage, System.Web.Sessio
 
             passwordCaption = ConfigManager.ECIPHER_PASSWORD_CAPTION;
             hpGenerateCipher.Text = ConfigManager.GENERATE_CIPHER_CAPTION;
-            Label1.Text = strOtpMsg.ToString();
+            Label1.Text = strOtpMsg;
             btnAuth.Text = ConfigManager.AUTHENTICATE_BUTTON_CAPTION;
 
 
@@ -658,7 +658,7 @@ public partial class PaymentGateway_FundAllocation : BasePage, System.Web.Sessio
                             lblText.InnerHtml = "Key is not passed";
                             strErrorMsg = string.Empty;
                         }
-                        else if (Session["SessionID"].ToString().Trim().Equals(CommonMethods.GetSessionId(strDealerID, strGroupID).ToString().Trim()) == false)
+                        else if (Session["SessionID"].ToString().Trim().Equals(CommonMethods.GetSessionId(strDealerID, strGroupID).Trim()) == false)
                         {
                             LogWriter.WriteLog("FundAllocation.aspx", "GetDealerCodeDetails", "Key is not passed", "PG");
                             lblText.InnerHtml = "Invalid Key passed";
@@ -748,8 +748,7 @@ public partial class PaymentGateway_FundAllocation : BasePage, System.Web.Sessio
         {
             if (objUser == null) { objUser = SessionManager.GetLoggedinUser; }
             Database oOMDB = DatabaseFactory.CreateDatabase(objUser.UserInfo.OMConString, true);
-            DataSet dsDealerDetails = new DataSet();
-            dsDealerDetails = oOMDB.ExecuteDataSet("stp_GetDealerCodeDetails",
+            DataSet dsDealerDetails = oOMDB.ExecuteDataSet("stp_GetDealerCodeDetails",
                                                 objUser.UserId.Trim(),
                                                 objUser.GroupId.Trim());
 

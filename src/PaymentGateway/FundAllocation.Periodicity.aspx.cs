@@ -211,8 +211,7 @@ public partial class PaymentGateway_FundAllocation : FT.PaymentGateway.BasePage
         try
         {
             ddlMoveFromPeriod.Items.Clear();
-            DataTable dtPeriodicities = new DataTable();
-            dtPeriodicities = GetPeriodicities("");
+            DataTable dtPeriodicities = GetPeriodicities("");
             if (dtPeriodicities.Rows.Count > 0)
             {
                 ddlMoveFromPeriod.DataValueField = "nPeriodicity";
@@ -255,12 +254,11 @@ public partial class PaymentGateway_FundAllocation : FT.PaymentGateway.BasePage
         try
         {
             ddlMoveToPeriod.Items.Clear();
-            string strMoveFromPeriodId = ddlMoveFromPeriod.SelectedValue.ToString().Trim();
+            string strMoveFromPeriodId = ddlMoveFromPeriod.SelectedValue.Trim();
             if (!strMoveFromPeriodId.Equals("0"))
             {
                 //Fill the To combo with periodicities
-                DataTable dtPeriodicities = new DataTable();
-                dtPeriodicities = GetPeriodicities(strMoveFromPeriodId);
+                DataTable dtPeriodicities = GetPeriodicities(strMoveFromPeriodId);
                 if (dtPeriodicities.Rows.Count > 0)
                 {
                     ddlMoveToPeriod.Items.Clear();
@@ -311,7 +309,7 @@ public partial class PaymentGateway_FundAllocation : FT.PaymentGateway.BasePage
     {
         try
         {
-            string strMoveToPeriodId = ddlMoveToPeriod.SelectedValue.ToString().Trim();
+            string strMoveToPeriodId = ddlMoveToPeriod.SelectedValue.Trim();
             if (!strMoveToPeriodId.Equals("0"))
             {
                 // Calculate the amount as per selected Periodicity from combo
@@ -365,7 +363,7 @@ public partial class PaymentGateway_FundAllocation : FT.PaymentGateway.BasePage
             else if (dAmt > dblAvlPeriodBalance)
             {
                 lblPeriodMessage.Style.Add("color", "red");
-                lblPeriodMessage.Text = MsgManager.GetMsgCodeValue("PG13").ToString();
+                lblPeriodMessage.Text = MsgManager.GetMsgCodeValue("PG13");
                 txtPeriodAmount.Focus();
                 return;
             }
@@ -409,12 +407,12 @@ public partial class PaymentGateway_FundAllocation : FT.PaymentGateway.BasePage
                 objDF.CloseConnection();
 
                 // Move From
-                long dMoveFromPeriodId = Convert.ToInt64(ddlMoveFromPeriod.SelectedValue.ToString());
-                string strMoveFromPeriodId = ddlMoveFromPeriod.SelectedItem.Text.ToString().Trim();
+                long dMoveFromPeriodId = Convert.ToInt64(ddlMoveFromPeriod.SelectedValue);
+                string strMoveFromPeriodName = ddlMoveFromPeriod.SelectedItem.Text.Trim();
 
                 // Move To
-                long dMoveToPeriodId = Convert.ToInt64(ddlMoveToPeriod.SelectedValue.ToString());
-                string strMoveToPeriodId = ddlMoveToPeriod.SelectedItem.Text.ToString().Trim();
+                long dMoveToPeriodId = Convert.ToInt64(ddlMoveToPeriod.SelectedValue);
+                string strMoveToPeriodName = ddlMoveToPeriod.SelectedItem.Text.Trim();
 
                 dAmt = dAmt * 100;
                 bool bMemberOMSUpdateCall = false;
@@ -448,7 +446,7 @@ public partial class PaymentGateway_FundAllocation : FT.PaymentGateway.BasePage
                 LogWriter.WriteLog("FundAllocation.aspx", "Fund Allocation Message for Periodicity", strMessage, "PG");
 
                 // Insert fund allocation request for the from Item
-                strQuery = "Exec stp_PGInsertFromPeriodicityWDRequest " + dMoveFromPeriodId + ", '" + EscapeSqlValue(strMoveFromPeriodId) + "', " +
+                strQuery = "Exec stp_PGInsertFromPeriodicityWDRequest " + dMoveFromPeriodId + ", '" + EscapeSqlValue(strMoveFromPeriodName) + "', " +
                     "'" + EscapeSqlValue(hUserId.Value.Trim()) + "', " + dAmt + ", '" + EscapeSqlValue(strClientRMSNo) + "', " +
                     "'" + EscapeSqlValue(hUserId.Value.Trim()) + "', '" + EscapeSqlValue(hGroupId.Value.Trim()) + "' ";
 
@@ -499,7 +497,7 @@ public partial class PaymentGateway_FundAllocation : FT.PaymentGateway.BasePage
                                 LogWriter.WriteLog("FundAllocation.aspx", "Fund Allocation Message for Periodicity", strMessage, "PG");
 
 
-                                strQuery = "Exec stp_PGInsertToPeriodicityWDRequest " + dMoveToPeriodId + ", '" + EscapeSqlValue(strMoveToPeriodId) + "', " +
+                                strQuery = "Exec stp_PGInsertToPeriodicityWDRequest " + dMoveToPeriodId + ", '" + EscapeSqlValue(strMoveToPeriodName) + "', " +
                                     "'" + EscapeSqlValue(hUserId.Value.Trim()) + "', '" + EscapeSqlValue(strClientRMSNo) + "', " +
                                     "'" + EscapeSqlValue(hUserId.Value.Trim()) + "', '" + EscapeSqlValue(hGroupId.Value) + "' ";
 

@@ -42,7 +42,7 @@ public partial class PaymentGateway_FundAllocation : FT.PaymentGateway.BasePage
             if (dAllocAmount > dMoveFromBalance)
             {
                 lblMessage.Style.Add("color", "red");
-                lblMessage.Text = MsgManager.GetMsgCodeValue("PG11").ToString();
+                lblMessage.Text = MsgManager.GetMsgCodeValue("PG11");
                 txtAllocAmount.Focus();
                 return;
             }
@@ -96,8 +96,8 @@ public partial class PaymentGateway_FundAllocation : FT.PaymentGateway.BasePage
                 }
                 dtManager.CloseConnection();
 
-                int iMoveFromProductId = Convert.ToInt32(ddlMoveFrom.SelectedValue.ToString());
-                int iMoveToProductId = Convert.ToInt32(ddlMoveTo.SelectedValue.ToString());
+                int iMoveFromProductId = Convert.ToInt32(ddlMoveFrom.SelectedValue);
+                int iMoveToProductId = Convert.ToInt32(ddlMoveTo.SelectedValue);
                 dAllocAmount = dAllocAmount * 100;
                 bool OMSStatus = false;
                 if ((ddlMoveFrom.SelectedValue != "7" && ddlMoveFrom.SelectedValue != "8") ||
@@ -114,7 +114,7 @@ public partial class PaymentGateway_FundAllocation : FT.PaymentGateway.BasePage
                     }
 
                     double dTransferAmount = 0.0;
-                    dTransferAmount = (double)-1 * dAllocAmount;
+                    dTransferAmount = -1 * dAllocAmount;
 
                     string strHLog = "";
 
@@ -466,13 +466,12 @@ public partial class PaymentGateway_FundAllocation : FT.PaymentGateway.BasePage
 
             if (this.FindControl("CustArea12Withdrawal") != null)
             {
-                System.Data.DataTable dt = new System.Data.DataTable();
-                dt = GenericMethods.GetDisclaimerDetails("FundWithdrawal");
+                System.Data.DataTable dt = GenericMethods.GetDisclaimerDetails("FundWithdrawal");
                 if (dt.Rows.Count >= 1)
                 {
                     string sDisclaimer = dt.Rows[0][1].ToString();
                     ctrl1 = (HtmlGenericControl)this.FindControl("CustArea12Withdrawal");
-                    ctrl1.InnerHtml = sDisclaimer.ToString();
+                    ctrl1.InnerHtml = sDisclaimer;
                     ctrl1.Visible = true;
                 }
             }

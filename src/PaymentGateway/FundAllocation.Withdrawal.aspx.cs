@@ -42,7 +42,7 @@ public partial class PaymentGateway_FundAllocation : BasePage
             if (balanceamt > WdBalanceamt)
             {
                 lblMessage.Style.Add("color", "red");
-                lblMessage.Text = MsgManager.GetMsgCodeValue("PG12").ToString();
+                lblMessage.Text = MsgManager.GetMsgCodeValue("PG12");
                 txtAllocAmount.Focus();
                 return;
             }
@@ -50,7 +50,7 @@ public partial class PaymentGateway_FundAllocation : BasePage
             if (PGConfigManager.PRODUCTWISE_FUND_WITHDRAWAL_CUTOFF == "ON")
             {
                 DataView dv = ((DataTable)Session["ProductBalance"]).DefaultView;
-                dv.RowFilter = "ProductId in ('" + ddlWDFrom.SelectedValue.ToString() + "')";
+                dv.RowFilter = "ProductId in ('" + ddlWDFrom.SelectedValue + "')";
                 if (dv != null && dv.ToTable().Rows.Count > 0)
                 {
                     string _IST_CutOffTime = Convert.ToString(dv.ToTable().Rows[0]["CutOffTime"]);
@@ -146,7 +146,7 @@ public partial class PaymentGateway_FundAllocation : BasePage
 
                 objGetManagerDealerID.CloseConnection();               
 
-                int DealerCode = Convert.ToInt32(ddlWDFrom.SelectedValue.ToString());
+                int DealerCode = Convert.ToInt32(ddlWDFrom.SelectedValue);
 
                 balanceamt *= 100;
                 double dWDAmount = 0;
@@ -216,7 +216,7 @@ public partial class PaymentGateway_FundAllocation : BasePage
                             string FromBankacctNo = string.Empty;
                             if (FT.GenericBL.PGConfigManager.PG_DynamicBankSelectionKeyForFundWithdrawal == "ON")
                             {
-                                BankId = cmbBankSelection.SelectedValue.ToString();
+                                BankId = cmbBankSelection.SelectedValue;
                                 FromBankacctNo = ddlBankacct.SelectedItem.ToString();
                             }
                             else
@@ -415,7 +415,7 @@ public partial class PaymentGateway_FundAllocation : BasePage
                             string FromBankacctNo = string.Empty;
                             if (PGConfigManager.PG_DynamicBankSelectionKeyForFundWithdrawal == "ON")
                             {
-                                BankId = cmbBankSelection.SelectedValue.ToString();
+                                BankId = cmbBankSelection.SelectedValue;
                                 FromBankacctNo = ddlBankacct.SelectedItem.ToString();
                             }
                             Dictionary<string, string> FundTransferParam = new Dictionary<string, string>();
@@ -530,9 +530,9 @@ public partial class PaymentGateway_FundAllocation : BasePage
             string BackOfficeConn = objUser.UserInfo.WEBADMINConString;
             string clientId = hUserId.Value.Trim();
             string groupId = hGroupId.Value.Trim();
-            string balanceAmount;
+            string strOtherProduct;
             int Product1;
-            int Product = Convert.ToInt32(ddlWDFrom.SelectedValue.ToString());
+            int Product = Convert.ToInt32(ddlWDFrom.SelectedValue);
             double Amount3 = 0;
             double Amount4 = 0;
             double Amount1 = 0;
@@ -540,9 +540,9 @@ public partial class PaymentGateway_FundAllocation : BasePage
             {
                 objUser = FT.SessionManager.GetLoggedinUser;
             }
-            Amount1 = Convert.ToDouble(hdbalance.Value.ToString());
+            Amount1 = Convert.ToDouble(hdbalance.Value);
             double amount, amount1, amount2;
-            double diff = Amount1 - Convert.ToDouble(txtWDAmount.Text.Trim().ToString());
+            double diff = Amount1 - Convert.ToDouble(txtWDAmount.Text.Trim());
             if (diff < 0)
             {
                 DataTable dt = new DataTable();
@@ -560,7 +560,7 @@ public partial class PaymentGateway_FundAllocation : BasePage
                 {
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
-                        if (ddlWDFrom.SelectedValue.ToString() != dt.Rows[i]["nProductCode"].ToString().Trim())
+                        if (ddlWDFrom.SelectedValue != dt.Rows[i]["nProductCode"].ToString().Trim())
                         {
                             Product1 = Convert.ToInt32(dt.Rows[i]["nProductCode"]);
                             double Amount2 = OMSFundAllocation.ProductBalance(OMConn, clientId, Product1, groupId);
@@ -575,13 +575,13 @@ public partial class PaymentGateway_FundAllocation : BasePage
                                     {
                                         amount = -1 * Amount1;
                                         amount1 = diff;
-                                        balanceAmount = Convert.ToString(Product1);
+                                        strOtherProduct = Convert.ToString(Product1);
                                     }
                                     else
                                     {
                                         amount = diff;
                                         amount1 = -1 * Amount1;
-                                        balanceAmount = ddlWDFrom.SelectedValue.ToString();
+                                        strOtherProduct = ddlWDFrom.SelectedValue;
                                     }
 
                                     string strAdjustrefno = OMSFundAllocation.UniqueRefrenceNo(PGConn);
@@ -593,7 +593,7 @@ public partial class PaymentGateway_FundAllocation : BasePage
                                         {
                                             string strAdjustrefno1 = OMSFundAllocation.UniqueRefrenceNo(PGConn);
                                             Amount1 = -1 * Amount1;
-                                            string withdrawal1 = OMSFundAllocation.FundWithdrawal(strAdjustrefno1, hManagerIP.Value, OMConn, PGConn, BackOfficeConn, clientId, hGroupId.Value, balanceAmount, balanceAmount, amount1, objUser.OdinUser, objUser.ManagerVersion);
+                                            string withdrawal1 = OMSFundAllocation.FundWithdrawal(strAdjustrefno1, hManagerIP.Value, OMConn, PGConn, BackOfficeConn, clientId, hGroupId.Value, strOtherProduct, strOtherProduct, amount1, objUser.OdinUser, objUser.ManagerVersion);
 
                                             if (withdrawal1 == "N")
                                             {

@@ -71,8 +71,7 @@ public partial class PaymentGateway_FundAllocation : FT.PaymentGateway.BasePage
         {
             int iErrorCode = 0; string sErrorDesc = String.Empty, strQry = "";
             DataFetcher objDataFetcher = new DataFetcher(GenericConfigManager.WEBADMIN_CONN_STRING);
-            DataTable dt = new DataTable();
-            dt = objDataFetcher.ExecuteTable("Exec stp_WAGetUserBankTemplate '" + hUserId.Value.Replace("'", "''") + "', '" + hGroupId.Value.Replace("'", "''") + "'", ref iErrorCode, ref sErrorDesc, 0);
+            DataTable dt = objDataFetcher.ExecuteTable("Exec stp_WAGetUserBankTemplate '" + hUserId.Value.Replace("'", "''") + "', '" + hGroupId.Value.Replace("'", "''") + "'", ref iErrorCode, ref sErrorDesc, 0);
             objDataFetcher.CloseConnection();
             DataView dvBankList = dtBankList.DefaultView;
             if (dt != null && dt.Rows.Count > 0 && !string.IsNullOrEmpty(Convert.ToString(dt.Rows[0]["sBankList"])))
@@ -102,8 +101,7 @@ public partial class PaymentGateway_FundAllocation : FT.PaymentGateway.BasePage
         {
             Database objDB = DatabaseFactory.CreateDatabase(GenericConfigManager.WEBADMIN_CONN_STRING, true);
             string strSQL = String.Empty;
-            DataSet dsDefaultBank = new DataSet();
-            dsDefaultBank = objDB.ExecuteDataSet("stp_GetDefaultBankDetails", new object[] { hUserId.Value, hGroupId.Value, strProduct });
+            DataSet dsDefaultBank = objDB.ExecuteDataSet("stp_GetDefaultBankDetails", new object[] { hUserId.Value, hGroupId.Value, strProduct });
             string strDefaultBankCode = string.Empty;
             if (dsDefaultBank != null && dsDefaultBank.Tables[0].Rows.Count > 0)
             {
@@ -121,9 +119,7 @@ public partial class PaymentGateway_FundAllocation : FT.PaymentGateway.BasePage
                         cmbBankSelection.SelectedValue = strDefaultBankCode;
                         hidDefaultBank.Value = strDefaultBankCode;
 
-                        object sender = null;
-                        EventArgs e = null;
-                        cmbBankSelection_SelectedIndexChanged(sender, e);
+                        cmbBankSelection_SelectedIndexChanged(null, null);
                     }
                     else
                     {
@@ -415,7 +411,7 @@ public partial class PaymentGateway_FundAllocation : FT.PaymentGateway.BasePage
                     if (!UpdateTradingBalance(iMFAmt, 2))
                     {
                         EnableDisableControls('P');
-                        ((WebControl)lblMessage).Style.Add("color", "red");
+                        lblMessage.Style.Add("color", "red");
                         lblMessage.Text = "Error updating MutualFund Balance";
                     }
                     else
@@ -432,7 +428,7 @@ public partial class PaymentGateway_FundAllocation : FT.PaymentGateway.BasePage
                     if (!UpdateTradingBalance(iIPOAmt, 3))
                     {
                         EnableDisableControls('P');
-                        ((WebControl)lblMessage).Style.Add("color", "red");
+                        lblMessage.Style.Add("color", "red");
                         lblMessage.Text = "Error updating IPO Balance";
                     }
                     else if (lblMessage.Text == "")
@@ -456,7 +452,7 @@ public partial class PaymentGateway_FundAllocation : FT.PaymentGateway.BasePage
                     if (!UpdateTradingBalance(dbl, 1))
                     {
                         EnableDisableControls('P');
-                        ((WebControl)lblMessage).Style.Add("color", "red");
+                        lblMessage.Style.Add("color", "red");
                         lblMessage.Text = "Error updating Trading Balance";
                     }
                     else
@@ -559,8 +555,8 @@ public partial class PaymentGateway_FundAllocation : FT.PaymentGateway.BasePage
 
     private double GetTradingReserveBalaceAmount(double dblTradingBalanceAmt)
     {
-        string strReserveBlockFromAllocationFundSettingsPercentage = ConfigManager.RESERVE_BLOCK_FROM_ALLOCATION_FUND_SETTINGS_PERCENTAGE.ToString().Trim();
-        string strReserveBlockFromAllocationFundSettingsAbsolute = ConfigManager.RESERVE_BLOCK_FROM_ALLOCATION_FUND_SETTINGS_ABSOLUTE.ToString().Trim();
+        string strReserveBlockFromAllocationFundSettingsPercentage = ConfigManager.RESERVE_BLOCK_FROM_ALLOCATION_FUND_SETTINGS_PERCENTAGE.Trim();
+        string strReserveBlockFromAllocationFundSettingsAbsolute = ConfigManager.RESERVE_BLOCK_FROM_ALLOCATION_FUND_SETTINGS_ABSOLUTE.Trim();
         double dblRBBFAFSPer = 0.00;
         int iRBBFAFSAbs = 0;
         double flResBalance = 0.00;
