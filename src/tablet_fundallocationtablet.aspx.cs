@@ -274,7 +274,7 @@ public partial class PaymentGateway_FundAllocation : TabletBase
                     EditFundAllocatoinDisable();
                     BindSearchCriteria();
                     uvErrMessPaymenetReport.ActiveViewIndex = 0;
-                    DsData = (DataSet)PGEngine.GetPGAllocationFromTables(int.Parse(UserInfo.GetEmpId(Session["UserCode"].ToString()).ToString()), dsProduct1.fcRegionID, ddlProductType.SelectedValue);
+                    DsData = PGEngine.GetPGAllocationFromTables(int.Parse(UserInfo.GetEmpId(Session["UserCode"].ToString()).ToString()), dsProduct1.fcRegionID, ddlProductType.SelectedValue);
                     if (DsData.Tables[4].Rows.Count > 0)
                     {
                         lblMessagePaymenetReport.Text = DsData.Tables[4].Rows[0][0].ToString();
@@ -302,7 +302,7 @@ public partial class PaymentGateway_FundAllocation : TabletBase
     {
         try
         {
-            DsData = (DataSet)PGEngine.GetPGAllocationFromTables(int.Parse(UserInfo.GetEmpId(Session["UserCode"].ToString()).ToString()), dsProduct1.fcRegionID, ddlProductType.SelectedValue);
+            DsData = PGEngine.GetPGAllocationFromTables(int.Parse(UserInfo.GetEmpId(Session["UserCode"].ToString()).ToString()), dsProduct1.fcRegionID, ddlProductType.SelectedValue);
             if (DsData.Tables[4].Rows.Count > 0)
             {
                 lblMessagePaymenetReport.Text = DsData.Tables[4].Rows[0][0].ToString();
@@ -460,7 +460,7 @@ public partial class PaymentGateway_FundAllocation : TabletBase
     {
         try
         {
-            ddlProductType.DataSource = (DataTable)LoadProductTypes().Tables[0];
+            ddlProductType.DataSource = LoadProductTypes().Tables[0];
             ddlProductType.DataTextField = "ProductTypeName";
             ddlProductType.DataValueField = "PGProductID";
             ddlProductType.DataBind();
@@ -474,9 +474,8 @@ public partial class PaymentGateway_FundAllocation : TabletBase
     }
     private DataTable StateData()
     {
-        DataSet MdtblStateControl = new DataSet();
         eBuzzEngine engobj = new eBuzzEngine();
-        MdtblStateControl = engobj.GetAllStates();
+        DataSet MdtblStateControl = engobj.GetAllStates();
         return MdtblStateControl.Tables[0];
     }
 
@@ -497,10 +496,10 @@ public partial class PaymentGateway_FundAllocation : TabletBase
                 try
                 {
                     int StatusFlag = (int)PGEngine.PGModuleList.ReleaseTo;
-                    ds = (DataSet)PGEngine.GetAllocatedProductDetails(dsProduct1.fcProductID, int.Parse(UserInfo.GetRegionId(Session["UserCode"].ToString()).ToString()), StatusFlag, int.Parse(UserInfo.GetEmpId(Session["UserCode"].ToString()).ToString()), Session["RoleFlag"].ToString(), dsProduct1.fcRegionID);
+                    ds = PGEngine.GetAllocatedProductDetails(dsProduct1.fcProductID, int.Parse(UserInfo.GetRegionId(Session["UserCode"].ToString()).ToString()), StatusFlag, int.Parse(UserInfo.GetEmpId(Session["UserCode"].ToString()).ToString()), Session["RoleFlag"].ToString(), dsProduct1.fcRegionID);
                     if (ds.Tables[1].Rows.Count > 0)
                     {
-                        ViewState["dataSource"] = (DataTable)ds.Tables[1];
+                        ViewState["dataSource"] = ds.Tables[1];
                         dv1 = new DataView(ds.Tables[1]);
 
                         if (ViewState["sort"] != null)
@@ -531,10 +530,10 @@ public partial class PaymentGateway_FundAllocation : TabletBase
                 try
                 {
                     int StatusFlag = (int)PGEngine.PGModuleList.ReleaseFrom;
-                    ds = (DataSet)PGEngine.GetAllocatedProductDetails(dsProduct1.fcProductID, int.Parse(UserInfo.GetRegionId(Session["UserCode"].ToString()).ToString()), StatusFlag, int.Parse(UserInfo.GetEmpId(Session["UserCode"].ToString()).ToString()), Session["RoleFlag"].ToString(), dsProduct1.fcRegionID);
+                    ds = PGEngine.GetAllocatedProductDetails(dsProduct1.fcProductID, int.Parse(UserInfo.GetRegionId(Session["UserCode"].ToString()).ToString()), StatusFlag, int.Parse(UserInfo.GetEmpId(Session["UserCode"].ToString()).ToString()), Session["RoleFlag"].ToString(), dsProduct1.fcRegionID);
                     if (ds.Tables[2].Rows.Count > 0)
                     {
-                        ViewState["dataSource"] = (DataTable)ds.Tables[2];
+                        ViewState["dataSource"] = ds.Tables[2];
                         dv1 = new DataView(ds.Tables[2]);
 
                         if (ViewState["sort"] != null)
@@ -563,11 +562,7 @@ public partial class PaymentGateway_FundAllocation : TabletBase
     public DataSet LoadProductTypes()
     {
         string PGUnits = null;
-        DataSet dsProduct = null;
-
-        dsProduct = (DataSet)PGEngine.GetPGProducts("-1", "", PGUnits, int.Parse(HttpContext.Current.Session["RoleId"].ToString()), int.Parse(UserInfo.GetEmpId(Session["UserCode"].ToString()).ToString()));
-
-        return dsProduct;
+        return PGEngine.GetPGProducts("-1", "", PGUnits, int.Parse(HttpContext.Current.Session["RoleId"].ToString()), int.Parse(UserInfo.GetEmpId(Session["UserCode"].ToString()).ToString()));
     }
     protected void rdbTransactionType_SelectedIndexChanged(object sender, EventArgs e)
     {
@@ -704,7 +699,7 @@ public partial class PaymentGateway_FundAllocation : TabletBase
     }
     protected void ddlMoveToPeriodicity_SelectedIndexChanged(object sender, EventArgs e)
     {
-        DsData = (DataSet)PGEngine.GetPGFundPeriodicity(int.Parse(UserInfo.GetEmpId(Session["UserCode"].ToString()).ToString()), dsProduct1.fcRegionID, ddlProductType.SelectedValue, ddlMoveToPeriod.SelectedValue);
+        DsData = PGEngine.GetPGFundPeriodicity(int.Parse(UserInfo.GetEmpId(Session["UserCode"].ToString()).ToString()), dsProduct1.fcRegionID, ddlProductType.SelectedValue, ddlMoveToPeriod.SelectedValue);
 
         lblToBalancePeriod.Text = Math.Round(Convert.ToDecimal(DsData.Tables[0].Rows[0]["ToBalance"]), 2).ToString();
         lblMessage.InnerHtml = "";
@@ -729,7 +724,7 @@ public partial class PaymentGateway_FundAllocation : TabletBase
             {
                 lblPeriodMessage.Text = "Periodicity Allocation Submitted Successfully";
             }
-            DsData = (DataSet)PGEngine.GetPGAllocationFromTables(int.Parse(UserInfo.GetEmpId(Session["UserCode"].ToString()).ToString()), dsProduct1.fcRegionID, ddlProductType.SelectedValue);
+            DsData = PGEngine.GetPGAllocationFromTables(int.Parse(UserInfo.GetEmpId(Session["UserCode"].ToString()).ToString()), dsProduct1.fcRegionID, ddlProductType.SelectedValue);
             BindData(DsData);
         }
         catch (Exception ex)

@@ -285,8 +285,8 @@ namespace ASP
         {
             FTWebLabel label = new FTWebLabel();
             lblFromBalance = label;
-            ((Control)label).ApplyStyleSheetSkin(this);
-            ((Control)label).ID = "lblFromBalance";
+            label.ApplyStyleSheetSkin(this);
+            label.ID = "lblFromBalance";
             label.Text = "0.00";
             return label;
         }
